@@ -1,0 +1,49 @@
+using System;
+
+namespace Temper.Commands
+{
+    public class ConcreteCommandUndo : CommandWithCheckerForIgnore
+    {
+        #region implemented abstract members of Command
+
+        public override bool CanExecute
+        {
+            get
+            {
+                return base.CanExecute && Stack.CanUndo;
+            }
+        }
+
+        public override EUnExecuteType SupportUnExecute
+        {
+            get
+            {
+                return EUnExecuteType.Ignore;
+            }
+        }
+
+        protected override CommandResult ExecuteBody()
+        {
+            Stack.Undo();
+
+            return new CommandResult(CommandResultEnum.OK, "Undo");
+        }
+
+        #endregion
+
+        #region Command Constructor arguments
+
+        public void BindParams(CommandsStack receiver)
+        {
+            if (receiver == null)
+            { throw new ArgumentNullException("receiver"); }
+
+
+            Stack = receiver;
+        }
+
+        #endregion
+
+
+    }
+}
