@@ -88,7 +88,7 @@ namespace Temper.Commands
                     ExceptionLoger.RegisterError(res.Exception);
                 }
                 else
-                    if (res.Result == CommandResultEnum.NotOK)
+                    if (res.Result == CommandResultEnum.Unknown)
                     {
                         MessageBox.Show(res.Message, "Комманда не выполнена по неизвестной причине");
                     }

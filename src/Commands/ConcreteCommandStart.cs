@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using GRV11.OpenGLV101;
 using Temper.Controller;
 using Temper.ValneTix;
 

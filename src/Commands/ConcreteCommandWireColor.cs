@@ -97,7 +97,7 @@ namespace Temper.Commands
                    && receiver.Construction != null
                    && (receiver.View.SceneDrawType == SceneView.eSceneDrawType.Temperature
                     || receiver.View.SceneDrawType == SceneView.eSceneDrawType.Inaccuracy)
-                    && ((receiver.Construction.Status & Model.Construction.eStatus.HasResult) > 0)
+                    && ((receiver.Construction.Status & Model.Construction.eStatus.Temperature) > 0)
                    ;
             }
         }
@@ -213,7 +213,7 @@ namespace Temper.Commands
                    && m_Soft.HasValue
                    && receiver.View != null
                     && receiver.Construction != null
-                   && ((receiver.Construction.Status & Model.Construction.eStatus.HasResult) > 0)
+                   && ((receiver.Construction.Status & Model.Construction.eStatus.Temperature) > 0)
                    && receiver.View.SceneDrawType == SceneView.eSceneDrawType.Temperature
                    &&
                                    ((receiver.View.SceneTemperatureType == SceneView.eSceneTemperatureType.TemperatureIsoterm
@@ -359,17 +359,17 @@ namespace Temper.Commands
                             res = false;
                             break;
                         case SceneView.eSceneDrawType.Discretiz:
-                            res = receiver.Construction != null && (receiver.Construction.Status & Model.Construction.eStatus.HasDiscretiz) > 0;
+                            res = receiver.Construction != null && (receiver.Construction.Status & Model.Construction.eStatus.Descr) > 0;
                             break;
                         case SceneView.eSceneDrawType.Harakter:
-                            res = receiver.Construction != null && (receiver.Construction.Status & Model.Construction.eStatus.HasParameters) > 0;
+                            res = receiver.Construction != null && (receiver.Construction.Status & Model.Construction.eStatus.Materials) > 0;
                             break;
                         case SceneView.eSceneDrawType.Granichnie:
-                            res = receiver.Construction != null && (receiver.Construction.Status & Model.Construction.eStatus.HasBoundConditions) > 0;
+                            res = receiver.Construction != null && (receiver.Construction.Status & Model.Construction.eStatus.Border) > 0;
                             break;
                         case SceneView.eSceneDrawType.Temperature:
                         case SceneView.eSceneDrawType.Inaccuracy:
-                            res = receiver.Construction != null && (receiver.Construction.Status & Model.Construction.eStatus.HasResult) > 0;
+                            res = receiver.Construction != null && (receiver.Construction.Status & Model.Construction.eStatus.Temperature) > 0;
                             break;
                         default:
                             // Throws from the getter for a mode outside the known set, so a new

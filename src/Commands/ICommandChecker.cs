@@ -11,5 +11,7 @@ namespace Temper.Commands
         }
 
         Command CreateCommand();
+
+        bool CreateCommandAndExecute();
     }
 }

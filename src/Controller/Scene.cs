@@ -513,11 +513,11 @@ namespace Temper.Controller {
                 // Delta > 0 zooms forward, and zero or negative counts as backward.
                 if (e.Delta > 0) {
                     // Вперед
-                    m_CommandCheckerZoom.BindParams(this, true);
+                    m_CommandCheckerZoom.BindParams(this, true, null);
                 }
                 else {
                     // Назад
-                    m_CommandCheckerZoom.BindParams(this, false);
+                    m_CommandCheckerZoom.BindParams(this, false, null);
                 }
                 m_CommandCheckerZoom.CreateCommandAndExecute();
             }

@@ -104,9 +104,9 @@ namespace Temper.Controller
 		{
 			get
 			{
-				// Requires the IsCalculated flag as well as the user option, since a legend has no
+				// Requires the Temperature status as well as the user option, since a legend has no
 				// values before calculation.
-				return m_ShowLegenda && (m_scene.Construction.Status & Construction.eEfects.IsCalculated) == Construction.eEfects.IsCalculated;
+				return m_ShowLegenda && (m_scene.Construction.Status & Model.Construction.eStatus.Temperature) == Model.Construction.eStatus.Temperature;
 			}
 		}
 		public Boolean CanShowWire
@@ -708,7 +708,7 @@ namespace Temper.Controller
 				this.SuspendChanged();
 				if (m_scene.Construction != null)
 				{
-					if ((m_scene.Construction.Status & Construction.eEfects.IsCalculated) > 0)
+					if ((m_scene.Construction.Status & Model.Construction.eStatus.Temperature) > 0)
 					{
 						this.SceneDrawType = eSceneDrawType.Temperature;
 						if (this.SceneTemperatureType == eSceneTemperatureType.None)
@@ -716,15 +716,15 @@ namespace Temper.Controller
 							this.SceneTemperatureType = eSceneTemperatureType.TemperatureIsoterm;
 						}
 					}
-					else if ((m_scene.Construction.Status & Construction.eEfects.IsDifined) > 0)
+					else if ((m_scene.Construction.Status & Model.Construction.eStatus.Border) > 0)
 					{
 						this.SceneDrawType = eSceneDrawType.Granichnie;
 					}
-					else if ((m_scene.Construction.Status & Construction.eEfects.IsTyped) > 0)
+					else if ((m_scene.Construction.Status & Model.Construction.eStatus.Materials) > 0)
 					{
 						this.SceneDrawType = eSceneDrawType.Harakter;
 					}
-					else if ((m_scene.Construction.Status & Construction.eEfects.IsDiscrete) > 0)
+					else if ((m_scene.Construction.Status & Model.Construction.eStatus.Descr) > 0)
 					{
 						this.SceneDrawType = eSceneDrawType.Discretiz;
 					}

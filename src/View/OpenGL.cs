@@ -280,13 +280,13 @@ namespace Temper.View
             switch (m_scene.View.SceneDrawType)
             {
                 case SceneView.eSceneDrawType.Discretiz:
-                    DrawAllObjectsWithLayers();
                     SetZoom();
+                    DrawAllObjectsWithLayers();
                     break;
                 case SceneView.eSceneDrawType.Temperature:
                 case SceneView.eSceneDrawType.Inaccuracy:
-                    DrawAllObjectsWithLayers();
                     SetZoom();
+                    DrawAllObjectsWithLayers();
                     if (m_scene.View.CanShowLegenda)
                     {
                         DrawLegenda();
@@ -750,8 +750,7 @@ namespace Temper.View
         /// </summary>
         private void SetZoom()
         {
-            // SetZoom runs after the body is drawn, so each frame is drawn with the projection
-            // left from the previous frame or from Pick. A new zoom appears one frame late.
+            // Paint and Pick run it before drawing, so each frame uses the current zoom.
             gr.glMatrixMode(GRV11.GR.GL_PROJECTION);
             gr.glLoadIdentity();
             SetZoomOnly();

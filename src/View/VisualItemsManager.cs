@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using GRD;
 using Temper.Commands;
 using Temper.Controller;
 using Temper.ValneTix;
@@ -528,7 +527,7 @@ namespace Temper.View
                     if (dist == 0)
                     {
                         float typeAlg = m_scene.Construction.FullArray.Array[34];
-                        if (typeAlg == 2) { float connectT = m_scene.Construction.FullArray.Array[38]; }
+                        if (typeAlg == 2) { tsDistance.Text = "d:" + string.Format("{0:#,0.00}", m_scene.Construction.FullArray.Array[38] * smallWidth); }
                         // Coordinates are scaled by slot 6. The z value is shown as slot 33 minus
                         // the scaled z, so z is measured downward from that reference.
                         tsCoord.Text = " x:" + FormatFloat(m_scene.View.LastClickCoordinate.X * smallWidth, 6) +
@@ -559,7 +558,7 @@ namespace Temper.View
                                 t = (temp - temp2) / gra;
                             }
                             float typeAlg = m_scene.Construction.FullArray.Array[34];
-                            if (typeAlg == 2) { float connectT = m_scene.Construction.FullArray.Array[38]; }
+                            if (typeAlg == 2) { tsDistance.Text = "d:" + string.Format("{0:#,0.00}", m_scene.Construction.FullArray.Array[38] * smallWidth); }
                             tsCoord.Text = " x:" + string.Format("{0:#,0.00}", m_scene.View.LastClickCoordinate.X * smallWidth) +
                                           "  y:" + string.Format("{0:#,0.00}", m_scene.View.LastClickCoordinate.Y * smallWidth) +
                                           "  z:" + string.Format("{0:#,0.00}", m_scene.Construction.FullArray.Array[33] - m_scene.View.LastClickCoordinate.Z * smallWidth) +
@@ -1016,10 +1015,31 @@ namespace Temper.View
 
         private void tbFirstColor_ValueChanged(object sender, EventArgs e)
         {
+            try
+            {
+                ConcreteCommandChangeIsotermValues command = (ConcreteCommandChangeIsotermValues)m_MonitoringStatusListIndex["tbFirstColor"];
+                command.BindParams(m_scene, true, tbFirstColor.Value);
+                command.CreateCommandAndExecute();
+            }
+            catch (Exception ex)
+            {
+                throw new BaseEcxeption(ex);
+            }
         }
 
         private void nudFirstColor_ValueChanged(object sender, EventArgs e)
         {
+            try
+            {
+                lblFirstColor.Text = string.Format(lblFirstColorMask, nudFirstColor.Value);
+                ConcreteCommandChangeIsotermValues command = (ConcreteCommandChangeIsotermValues)m_MonitoringStatusListIndex["nudFirstColor"];
+                command.BindParams(m_scene, false, (float)nudFirstColor.Value);
+                command.CreateCommandAndExecute();
+            }
+            catch (Exception ex)
+            {
+                throw new BaseEcxeption(ex);
+            }
         }
     }
 }
