@@ -21,15 +21,18 @@ namespace GRV11
             using (Bitmap bmp = new Bitmap(size * 2, size + size / 2, PixelFormat.Format32bppArgb))
             using (Graphics g = Graphics.FromImage(bmp))
             {
-                StringFormat format = StringFormat.GenericTypographic;
+                g.TextRenderingHint = System.Drawing.Text.TextRenderingHint.SingleBitPerPixelGridFit;
                 for (int code = 0; code < 256; code++)
                 {
-                    string s = ((char)code).ToString();
-                    int width = code < 32 ? 0 : (int)Math.Ceiling(g.MeasureString(s, font, 1000, format).Width);
+                    g.Clear(Color.Black);
+                    if (code >= 32) g.DrawString(((char)code).ToString(), font, Brushes.White, 0, 0);
+                    // The width is where the drawn glyph ends, plus a pixel of spacing.
+                    int width = 0;
+                    for (int x = 0; x < bmp.Width; x++)
+                        for (int y = 0; y < bmp.Height; y++)
+                            if (bmp.GetPixel(x, y).G > 127) width = x + 2;
                     if (code == ' ') width = size / 3;
                     width = Math.Min(width, bmp.Width);
-                    g.Clear(Color.Black);
-                    if (width > 0) g.DrawString(s, font, Brushes.White, 0, 0, format);
                     int rowBytes = (width + 7) / 8;
                     byte[] bits = new byte[Math.Max(1, rowBytes * bmp.Height)];
                     for (int y = 0; y < bmp.Height; y++)
