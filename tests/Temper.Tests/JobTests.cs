@@ -94,6 +94,9 @@ namespace Temper.Tests
             P.Ui(() => P.Get<ToolStripComboBox>("tsMode").SelectedItem = "Дискретизация");
             Color flat = P.Frame().GetPixel(c.X + 10, c.Y + 10);
             Assert.Equal(Color.MediumSlateBlue.ToArgb() & 0xFFFFFF, flat.ToArgb() & 0xFFFFFF);
+            // The frame that a zoom change draws already has the new scale: the plate shrinks to a dot.
+            Color zoomedOut = P.Frame(() => P.Get<ToolStripComboBox>("tsZoom").SelectedIndex = 30).GetPixel(c.X + 10, c.Y + 10);
+            Assert.NotEqual(flat.ToArgb(), zoomedOut.ToArgb());
         }
 
         [Fact]

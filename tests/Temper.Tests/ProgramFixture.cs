@@ -84,14 +84,14 @@ namespace Temper.Tests
         }
 
         /// <summary>
-        /// Draws a frame and reads it back through the capture path.
+        /// Reads back the frame that a change draws (a repaint without one), through the capture path.
         /// </summary>
-        public Bitmap Frame()
+        public Bitmap Frame(Action change = null)
         {
             string file = Path.Combine(ModelFiles.Folder, Guid.NewGuid().ToString("N") + ".png");
             Ui(() =>
             {
-                Scene.CallRepaint(true);
+                if (change != null) change(); else Scene.CallRepaint(true);
                 Assert.True(GRV11.GRSupport.SupportWriteViewportToImageFile(Scene.OpenGL.grControl.GetGR(), file, System.Drawing.Imaging.ImageFormat.Png));
             });
             using (var image = new Bitmap(file)) return new Bitmap(image);
