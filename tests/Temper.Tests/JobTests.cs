@@ -138,16 +138,24 @@ namespace Temper.Tests
             Assert.True(IsIdentity(View.RotateMatrix));
         }
 
+        /// <summary>
+        /// Drags with a button from the view's centre dx pixels to the right, the cursor moving along.
+        /// </summary>
+        void Drag(MouseButtons button, int dx)
+        {
+            Point c = P.Center;
+            P.Ui(() => Cursor.Position = P.Scene.OpenGL.grControl.PointToScreen(c));
+            P.Mouse(P.Scene.MouseDown, button, c);
+            P.Ui(() => Cursor.Position = P.Scene.OpenGL.grControl.PointToScreen(new Point(c.X + dx, c.Y)));
+            P.Mouse(P.Scene.MouseMove, button, new Point(c.X + dx, c.Y));
+            P.Mouse(P.Scene.MouseUp, button, new Point(c.X + dx, c.Y));
+        }
+
         [Fact]
         public void J5_RightDragTurns()
         {
             P.Open(ModelFiles.Plate("drag"));
-            Point c = P.Center;
-            P.Ui(() => Cursor.Position = P.Scene.OpenGL.grControl.PointToScreen(c));
-            P.Mouse(P.Scene.MouseDown, MouseButtons.Right, c);
-            P.Ui(() => Cursor.Position = P.Scene.OpenGL.grControl.PointToScreen(new Point(c.X + 20, c.Y)));
-            P.Ui(() => P.Scene.MouseMove(P.Scene.OpenGL.grControl, new MouseEventArgs(MouseButtons.Right, 0, c.X + 20, c.Y, 0)));
-            P.Mouse(P.Scene.MouseUp, MouseButtons.Right, c);
+            Drag(MouseButtons.Right, 20);
             Assert.False(IsIdentity(View.RotateMatrix));
         }
 
@@ -155,12 +163,7 @@ namespace Temper.Tests
         public void J6_MiddleDragPans()
         {
             P.Open(ModelFiles.Plate("pan"));
-            Point c = P.Center;
-            P.Ui(() => Cursor.Position = P.Scene.OpenGL.grControl.PointToScreen(c));
-            P.Mouse(P.Scene.MouseDown, MouseButtons.Middle, c);
-            P.Ui(() => Cursor.Position = P.Scene.OpenGL.grControl.PointToScreen(new Point(c.X + 10, c.Y)));
-            P.Ui(() => P.Scene.MouseMove(P.Scene.OpenGL.grControl, new MouseEventArgs(MouseButtons.Middle, 0, c.X + 10, c.Y, 0)));
-            P.Mouse(P.Scene.MouseUp, MouseButtons.Middle, c);
+            Drag(MouseButtons.Middle, 10);
             Assert.Equal(-2 * View.Zoom.Zoom * 10, View.CameraPosition.X, 3);
             Assert.Equal(0f, View.CameraPosition.Y);
         }

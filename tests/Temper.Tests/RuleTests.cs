@@ -242,6 +242,79 @@ namespace Temper.Tests
         }
 
         [Fact]
+        public void SceneView_TiltedFaceFallsBackToInverseDistance()
+        {
+            ProgramFixture p = ProgramFixture.Shared;
+            p.Open(ModelFiles.Write("tilted", 5, new float[] { 0, 10, 10, 0 }, new float[] { 0, 0, 10, 10 }, new float[] { 0, 10, 10, 0 },
+                new[] { 0, 1, 2, 3 }, new float[] { 10, 20, 30, 60 }));
+            SceneView view = p.Scene.View;
+            p.Ui(() =>
+            {
+                // Set together, as a pick sets them.
+                view.SuspendChanged();
+                view.SelectedPolygonIndex = 0;
+                view.LastClickCoordinate = new Point3d(2, 5, 8);
+                view.ResumeChanged();
+            });
+            // No axis is constant on the face (z is read flipped: 10 - x), so the weights are
+            // 1 / distance to each corner: 31,83 rather than the mean 30.
+            Assert.Equal(31.83f, view.LastClickValue.Value, 2);
+        }
+
+        [Fact]
+        public void SceneView_DefaultPositionTakesTheLevelPastTheClosest()
+        {
+            ProgramFixture p = ProgramFixture.Shared;
+            // 1000 wide: 0,74 * 1200 is the closest level, 1,25 * 1200 the first farther one.
+            p.Open(ModelFiles.Plate("wide", width: 1000));
+            Assert.Equal(2, p.Scene.View.ZoomIndex);
+        }
+
+        [Fact]
+        public void ConcreteCommandZoom_ClampsAndRefusesBadParams()
+        {
+            ProgramFixture p = ProgramFixture.Shared;
+            p.Open(ModelFiles.Plate("clamp"));
+            var zoom = new ConcreteCommandZoom();
+            Assert.ThrowsAny<Exception>(() => zoom.BindParams(p.Scene, null, null));
+            Assert.ThrowsAny<Exception>(() => zoom.BindParams(p.Scene, true, 3));
+            zoom.BindParams(p.Scene, null, 999);
+            Assert.Equal(p.Scene.ZoomLevelInfo.Length - 1, zoom.GetZoomIndex);
+            p.Ui(() => p.Get<System.Windows.Forms.ToolStripComboBox>("tsZoom").SelectedIndex = 0);
+            zoom.BindParams(p.Scene, true, null);
+            Assert.Equal(0, zoom.GetZoomIndex);
+            Assert.False(zoom.CanExecute);
+        }
+
+        [Fact]
+        public void Scene_ShiftKeepsTheDistanceBetweenMarkedPoints()
+        {
+            ProgramFixture p = ProgramFixture.Shared;
+            p.Open(ModelFiles.Plate("shift"));
+            float[] slots = p.Scene.Construction.FullArray.Array;
+            slots[35] = 1; slots[36] = 2; slots[37] = 2;
+            slots[22] = 4; slots[23] = 6; slots[24] = 2;
+            p.Key(System.Windows.Forms.Keys.ShiftKey);
+            Assert.Equal(5f, slots[38]);
+            Assert.Equal(2f, slots[34]);
+            Assert.Equal(new[] { 4f, 6f, 2f }, slots.Skip(35).Take(3));
+            // From 2 the cycle restarts at 0 and counts up again; the point is the one kept.
+            p.Key(System.Windows.Forms.Keys.ShiftKey);
+            Assert.Equal(1f, slots[34]);
+            Assert.Equal(0f, slots[38]);
+        }
+
+        [Fact]
+        public void MoveToNearestVertex_NeedsASelectedFace()
+        {
+            ProgramFixture p = ProgramFixture.Shared;
+            p.Open(ModelFiles.Plate("nothing picked"));
+            var move = new CommandCheckerMoveToNearestVertex();
+            move.BindParams(p.Scene);
+            Assert.False(move.CanExecute);
+        }
+
+        [Fact]
         public void BaseEcxeption_FullMessageWalksTheChain()
         {
             string full = BaseEcxeption.GenerateFullMessage(new BaseEcxeption(new InvalidOperationException("inner")));
