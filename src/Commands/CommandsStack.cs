@@ -190,7 +190,8 @@ namespace Temper.Commands
                 {
                     throw new Exception("Undo not availible now. Check CanUndo before call Undo");
                 }
-                if (m_commands.Count + 1 < level)
+                // Only the commands not yet undone can be undone.
+                if (m_commands.Count - m_curPos < level)
                 {
                     throw new ArgumentException(string.Format("level must be less then m_Commands.Count-1. Level='%1' m_Commands.Count='%2'",
                       m_commands.Count, level));
@@ -223,7 +224,8 @@ namespace Temper.Commands
                 {
                     throw new Exception("Redo not availible now. Check CanRedo before call Redo");
                 }
-                if (m_commands.Count + 1 < level)
+                // Only the undone commands can be redone.
+                if (m_curPos < level)
                 {
                     throw new ArgumentException(string.Format("level must be less then m_Commands.Count-1. Level='%1' m_Commands.Count='%2'",
                         m_commands.Count, level));
@@ -235,6 +237,8 @@ namespace Temper.Commands
                     // the current one.
                     Command c = m_commands.ToArray()[m_curPos - 1];
                     c.Execute();
+                    // A failed Execute leaves m_curPos as it was; the redo stops there.
+                    if (m_curCom != c) break;
                 }
             }
         }

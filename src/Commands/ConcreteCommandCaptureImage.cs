@@ -31,7 +31,7 @@ namespace Temper.Commands
 
         protected override CommandResult ExecuteBody()
         {
-            SaveFileDialog sd = new SaveFileDialog();
+            using SaveFileDialog sd = new SaveFileDialog();
             sd.FileName = DateTime.Now.ToString("yyyy-MM-dd hh-mm-ss");
             sd.AddExtension = true;
             sd.DefaultExt = "*.png";
@@ -40,13 +40,13 @@ namespace Temper.Commands
             if (sd.ShowDialog() == DialogResult.OK)
             {
                 ImageFormat imgform = ImageFormat.Png;
-                if (Path.GetExtension(sd.FileName) == ".png")
+                if (Path.GetExtension(sd.FileName).ToLowerInvariant() == ".png")
                     imgform = ImageFormat.Png;
-                else if (Path.GetExtension(sd.FileName) == ".jpg")
+                else if (Path.GetExtension(sd.FileName).ToLowerInvariant() == ".jpg")
                     imgform = ImageFormat.Jpeg;
-                else if (Path.GetExtension(sd.FileName) == ".bmp")
+                else if (Path.GetExtension(sd.FileName).ToLowerInvariant() == ".bmp")
                     imgform = ImageFormat.Bmp;
-                else if (Path.GetExtension(sd.FileName) == ".gif")
+                else if (Path.GetExtension(sd.FileName).ToLowerInvariant() == ".gif")
                     imgform = ImageFormat.Gif;
 
                 receiver.CallRepaint(true);

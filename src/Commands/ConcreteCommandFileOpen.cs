@@ -197,7 +197,7 @@ namespace Temper.Commands
                     if (mnmFileLen > 40)
                     {
                         readckok = 1;
-                        string text = File.OpenText(meanDatafile).ReadToEnd();
+                        string text = File.ReadAllText(meanDatafile);
                         var text1 = text.Substring(1, 6);
                         readok = Convert.ToInt32(text1);
                         if (readok > 1)

@@ -41,7 +41,8 @@ namespace Temper.Commands
             }
             else
             {
-                foreach (Form form in Application.OpenForms)
+                // A copy is walked, since closing a form removes it from OpenForms.
+                foreach (Form form in new System.Collections.ArrayList(Application.OpenForms))
                 {
                     form.Close();
                     form.Dispose();

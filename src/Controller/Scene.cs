@@ -59,9 +59,10 @@ namespace Temper.Controller {
         private Scene(GRControl grControl) {
             try {
                 // Probes the current culture's number format; the ZoomSteps values are parsed
-                // later with the same culture. If this parse throws FormatException, the user is
+                // later with the same culture. Group separators are not allowed, so a culture
+                // whose decimal separator is not the comma throws FormatException: the user is
                 // told and the process ends.
-                Convert.ToSingle("1,2345");
+                float.Parse("1,2345", System.Globalization.NumberStyles.Float);
             }
             catch (FormatException e) {
                 System.Windows.Forms.MessageBox.Show("Eerors 53998. Необходимо установить разделитель между дробной и целой частями  ',' (запятая). ");

@@ -166,8 +166,8 @@ namespace Temper.Controller
 				{
 					if (IsPoligonSelected && (SceneDrawType == eSceneDrawType.Temperature || SceneDrawType == eSceneDrawType.Inaccuracy))
 					{
-						// The value is cached until LastClickCoordinate changes, which clears it;
-						// selecting another polygon does not clear it by itself.
+						// The value is cached until LastClickCoordinate, SelectedPolygonIndex or
+						// SceneDrawType changes, which clears it.
 						if (m_LastClickValue == null)
 						{
 							Point3d[] coord = GetSelectedPolygonCoords;
@@ -399,6 +399,7 @@ namespace Temper.Controller
 					if (m_SelectedPolygonIndex != value)
 					{
 						m_SelectedPolygonIndex = value;
+						m_LastClickValue = null;
 						OnChanged();
 					}
 				}
@@ -482,6 +483,7 @@ namespace Temper.Controller
 				{
 					if (!m_Rotate.IsEqual(value))
 					{
+						m_Rotate.Changed -= new EventHandler(m_Rotate_Changed);
 						m_Rotate = value;
 						if (m_Rotate != null)
 						{
@@ -572,6 +574,7 @@ namespace Temper.Controller
 					if (m_SceneDrawType != value)
 					{
 						m_SceneDrawType = value;
+						m_LastClickValue = null;
 						OnChanged();
 					}
 				}
@@ -639,8 +642,8 @@ namespace Temper.Controller
 					// with strong set when the zoom was reset.
 					SuspendChanged();
 					// FullArray index 16 set to 1 resets the accumulated rotation to identity;
-					// otherwise the existing matrix is kept.
-					if (m_scene.Construction.FullArray.Array[16] == 1)
+					// otherwise the existing matrix is kept, once there is one.
+					if (m_scene.Construction.FullArray.Array[16] == 1 || m_RotateMatrix == null)
 					{
 						m_RotateMatrix = new float[]{1,0,0,0,
 							                         0,1,0,0,
@@ -925,9 +928,8 @@ namespace Temper.Controller
 			try
 			{
 				// The matrix, textures and isotherm data are compared by reference, consistent
-				// with GetCopy sharing them; the camera reference check means a copy never equals
-				// its source. ret.m_LastClickCoordinate must not be null.
-				result = (ret.m_CameraPosition == m_CameraPosition &&
+				// with GetCopy sharing them; the points are compared by value.
+				result = (ret.m_CameraPosition.IsEqual(m_CameraPosition) &&
 					ret.m_RotateStep == m_RotateStep &&
 					ret.m_zoomIndex == m_zoomIndex &&
 					ret.m_Rotate.IsEqual(m_Rotate) &&
@@ -936,7 +938,7 @@ namespace Temper.Controller
 					ret.m_IsotermType == m_IsotermType &&
 					ret.m_WireType == m_WireType &&
 					ret.m_SelectedPolygonIndex == m_SelectedPolygonIndex &&
-					ret.m_LastClickCoordinate.IsEqual(m_LastClickCoordinate) &&
+					(ret.m_LastClickCoordinate == null ? m_LastClickCoordinate == null : ret.m_LastClickCoordinate.IsEqual(m_LastClickCoordinate)) &&
 					ret.m_SceneDrawType == m_SceneDrawType &&
 					ret.m_SceneTemperatureType == m_SceneTemperatureType &&
 					ret.m_ShowLegenda == m_ShowLegenda &&

@@ -47,13 +47,13 @@ namespace Temper.ValneTix
             get { return m_RealMessage; }
         }
         /// <summary>
-        /// Gets exception's real message
+        /// Gets exception's real message, or the inner exception's when it was given none
         /// </summary>
         public override string Message
         {
             get
             {
-                return m_RealMessage;
+                return m_RealMessage ?? InnerException.Message;
             }
         }
         /// <summary>

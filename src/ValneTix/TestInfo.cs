@@ -14,10 +14,8 @@ namespace Temper.ValneTix
         /// </summary>
         public static bool IsTest
         {
-            // The setter ignores the assigned value, so once set the flag stays true for the
-            // process.
             get { return TestInfo.m_isTest; }
-            set { TestInfo.m_isTest = true; }
+            set { TestInfo.m_isTest = value; }
         }
     }
     /// <summary>

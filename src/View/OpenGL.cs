@@ -807,7 +807,7 @@ namespace Temper.View
                 // Window y grows downwards and OpenGL pixel rows grow upwards, so the row is
                 // flipped against the control height. Only the first three bytes of the array are
                 // filled, since one RGB pixel is read.
-                gr.glReadPixels(x, grControl.Height - y, 1, 1, GRV11.GR.GL_RGB, GRV11.GR.GL_UNSIGNED_BYTE, color);
+                gr.glReadPixels(x, grControl.Height - 1 - y, 1, 1, GRV11.GR.GL_RGB, GRV11.GR.GL_UNSIGNED_BYTE, color);
 
                 // Each face is drawn in a flat colour equal to 0xFF000001 plus its index, so the
                 // RGB bytes hold the index plus one. Subtracting one turns the black clear colour

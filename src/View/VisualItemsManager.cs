@@ -591,9 +591,8 @@ namespace Temper.View
                 }
                 if (m_scene.View.LastClickValue != null)
                 {
-                    // Index 2 is the third entry now in the filtered combo box. This is not always
-                    // Granichnie, because unavailable modes are removed from the list.
-                    if (m_tsMode.SelectedIndex == 2)
+                    // The inaccuracy value is shown as s:, whatever its place in the filtered list.
+                    if (m_scene.View.SceneDrawType == SceneView.eSceneDrawType.Inaccuracy)
                     {
                         // The dist tested here is still 0 when there was no click, because it
                         // starts at 0.

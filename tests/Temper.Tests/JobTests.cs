@@ -1,7 +1,9 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using Temper.Commands;
 using Temper.Controller;
@@ -26,6 +28,40 @@ namespace Temper.Tests
         {
             Assert.Equal("start", P.StartFileName);
             Assert.Equal("Temper 3D 14.07 - start", P.StartTitle);
+        }
+
+        static string Xdotool(string args)
+        {
+            var run = new ProcessStartInfo("xdotool", args) { UseShellExecute = false, RedirectStandardOutput = true };
+            using (Process x = Process.Start(run))
+            {
+                string output = x.StandardOutput.ReadToEnd();
+                x.WaitForExit();
+                return output.Trim();
+            }
+        }
+
+        [Fact]
+        public void J1_StartUnderADecimalPointCultureWarnsAndEnds()
+        {
+            var start = new ProcessStartInfo("mono", "\"" + System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temper.exe") + "\"") { UseShellExecute = false, RedirectStandardError = true };
+            start.EnvironmentVariables["LANG"] = "en_US.UTF-8";
+            start.EnvironmentVariables["LC_ALL"] = "en_US.UTF-8";
+            using (Process program = Process.Start(start))
+            {
+                // The warning's OK button is the way out; the main form never shows.
+                string ok = "";
+                for (int i = 0; i < 60 && ok == "" && !program.HasExited; i++)
+                {
+                    Thread.Sleep(1000);
+                    ok = Xdotool("search --name ^OK$");
+                }
+                if (ok != "") Xdotool("mousemove --window " + ok.Split('\n')[0] + " 5 5 click 1");
+                bool ended = program.WaitForExit(30000);
+                if (!ended) program.Kill();
+                Assert.True(ended);
+                Assert.True(0 == program.ExitCode, program.StandardError.ReadToEnd());
+            }
         }
 
         [Fact]
@@ -326,6 +362,21 @@ namespace Temper.Tests
             ProgramFixture p = ProgramFixture.Shared;
             p.Ui(() => p.Get<ToolStripMenuItem>("tsmiFileQuit").PerformClick());
             Assert.True(p.Form.IsDisposed);
+
+            // With no main form open, Quit closes every other open form.
+            Form[] others = null;
+            var thread = new Thread(() =>
+            {
+                others = new[] { new Form(), new Form() };
+                foreach (Form f in others) f.Show();
+                var quit = new ConcreteCommandQuit();
+                quit.BindParams(new CommandsStack());
+                quit.CreateCommandAndExecute();
+            });
+            thread.SetApartmentState(ApartmentState.STA);
+            thread.Start();
+            Assert.True(thread.Join(30000));
+            Assert.All(others, f => Assert.True(f.IsDisposed));
         }
     }
 }

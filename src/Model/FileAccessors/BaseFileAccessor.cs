@@ -241,8 +241,7 @@ namespace Temper.Model.FileAccessors
         {
             try
             {
-                // Reads nothing from the stream: every element is 1, and Min and Max keep their
-                // starting extremes.
+                // Reads nothing from the stream: every element is 1, and so are Min and Max.
                 ValneTix.ExtArray< float> array = new ValneTix.ExtArray<float>(); 
                 array.Array = new float[length];
                 int startPos = 0;
@@ -251,6 +250,8 @@ namespace Temper.Model.FileAccessors
                 while (startPos < length)
                 {
                     array.Array[startPos] = 1;
+                    array.Min = Math.Min(1, array.Min);
+                    array.Max = Math.Max(1, array.Max);
                     startPos++;
                 }
                 return array;
