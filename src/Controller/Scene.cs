@@ -64,7 +64,7 @@ namespace Temper.Controller {
                 // told and the process ends.
                 float.Parse("1,2345", System.Globalization.NumberStyles.Float);
             }
-            catch (FormatException e) {
+            catch (FormatException) {
                 System.Windows.Forms.MessageBox.Show("Eerors 53998. Необходимо установить разделитель между дробной и целой частями  ',' (запятая). ");
                 // Exit ends the process here, so the constructor never returns and no handlers are
                 // attached.
@@ -95,10 +95,10 @@ namespace Temper.Controller {
                 grControl.MouseMove += new MouseEventHandler(MouseMove);
                 grControl.MouseWheel += new MouseEventHandler(MouseWheel);
             }
-            catch (Exception exception2) {
+            catch (Exception ex) {
                 // A failure anywhere here leaves m_instance null, so the next Instance call runs
                 // the whole construction again.
-                throw new BaseEcxeption(exception2);
+                throw new BaseEcxeption(ex);
             }
         }
 
@@ -108,20 +108,15 @@ namespace Temper.Controller {
         /// </summary>
         /// <returns></returns>
         public static Scene Instance(GRControl grControl) {
-            object obj2;
             // The whole check-and-create runs under the lock, so concurrent first calls build
             // exactly one Scene. Later calls return that scene and ignore their grControl
             // argument.
-            Monitor.Enter(obj2 = m_lock);
-            try {
+            lock (m_lock) {
                 if (m_instance == null) {
                     m_instance = new Scene(grControl);
                 }
 
                 return m_instance;
-            }
-            finally {
-                Monitor.Exit(obj2);
             }
         }
 
@@ -153,8 +148,8 @@ namespace Temper.Controller {
                         this.m_view.AfterViewChanged(view);
                     }
                 }
-                catch (Exception exception1) {
-                    throw new BaseEcxeption(exception1);
+                catch (Exception ex) {
+                    throw new BaseEcxeption(ex);
                 }
             }
         }
@@ -172,8 +167,8 @@ namespace Temper.Controller {
                         this.OnConstructionChanged(this, EventArgs.Empty);
                     }
                 }
-                catch (Exception exception1) {
-                    throw new BaseEcxeption(exception1);
+                catch (Exception ex) {
+                    throw new BaseEcxeption(ex);
                 }
             }
         }
@@ -187,24 +182,24 @@ namespace Temper.Controller {
                 // A null value repaints as non-strong, but subscribers still get the original
                 // nullable.
                 this.CallRepaint(value.GetValueOrDefault(false));
-                if ((this.ViewChanged != null)) {
+                if (this.ViewChanged != null) {
                     this.ViewChanged(sender, value);
                 }
             }
-            catch (Exception exception1) {
-                throw new BaseEcxeption(exception1);
+            catch (Exception ex) {
+                throw new BaseEcxeption(ex);
             }
         }
 
 
         protected void OnConstructionChanged(object sender, EventArgs e) {
             try {
-                if ((this.ConstructionChanged != null)) {
+                if (this.ConstructionChanged != null) {
                     this.ConstructionChanged(sender, e);
                 }
             }
-            catch (Exception exception1) {
-                throw new BaseEcxeption(exception1);
+            catch (Exception ex) {
+                throw new BaseEcxeption(ex);
             }
         }
 
@@ -213,8 +208,8 @@ namespace Temper.Controller {
             try {
                 this.OnViewChanged(this, strong);
             }
-            catch (Exception exception1) {
-                throw new BaseEcxeption(exception1);
+            catch (Exception ex) {
+                throw new BaseEcxeption(ex);
             }
         }
 
@@ -223,12 +218,12 @@ namespace Temper.Controller {
             try {
                 // Repaint requests made before the constructor creates the OpenGL wrapper are
                 // dropped.
-                if ((m_OpenGL != null)) {
+                if (m_OpenGL != null) {
                     m_OpenGL.CallRepaint(strong);
                 }
             }
-            catch (Exception exception1) {
-                throw new BaseEcxeption(exception1);
+            catch (Exception ex) {
+                throw new BaseEcxeption(ex);
             }
         }
 
@@ -343,8 +338,8 @@ namespace Temper.Controller {
                         break;
                 }
             }
-            catch (Exception exception1) {
-                throw new BaseEcxeption(exception1);
+            catch (Exception ex) {
+                throw new BaseEcxeption(ex);
             }
         }
 
@@ -386,8 +381,8 @@ namespace Temper.Controller {
                     this.m_ConcreteCommandDoMouseAction.CreateCommandAndExecute();
                 }
             }
-            catch (Exception exception1) {
-                throw new BaseEcxeption(exception1);
+            catch (Exception ex) {
+                throw new BaseEcxeption(ex);
             }
         }
 
@@ -420,8 +415,8 @@ namespace Temper.Controller {
                     this.m_ConcreteCommandRotate.CreateCommandAndExecute();
                 }
             }
-            catch (Exception exception1) {
-                throw new BaseEcxeption(exception1);
+            catch (Exception ex) {
+                throw new BaseEcxeption(ex);
             }
         }
 
@@ -435,7 +430,7 @@ namespace Temper.Controller {
             try {
                 // Only a GRControl sender is handled, because the cursor is converted to that
                 // control's client coordinates.
-                if ((sender == null)) {
+                if (sender == null) {
                     return;
                 }
 
@@ -443,7 +438,7 @@ namespace Temper.Controller {
                     return;
                 }
 
-                GRControl grControl = (sender as GRControl);
+                GRControl grControl = sender as GRControl;
 
                 Point clientPoint = grControl.PointToClient(Cursor.Position);
 
@@ -495,8 +490,8 @@ namespace Temper.Controller {
                     }
                 }
             }
-            catch (Exception exception1) {
-                throw new BaseEcxeption(exception1);
+            catch (Exception ex) {
+                throw new BaseEcxeption(ex);
             }
         }
 
@@ -522,8 +517,8 @@ namespace Temper.Controller {
                 }
                 m_CommandCheckerZoom.CreateCommandAndExecute();
             }
-            catch (Exception exception1) {
-                throw new BaseEcxeption(exception1);
+            catch (Exception ex) {
+                throw new BaseEcxeption(ex);
             }
         }
 
@@ -537,8 +532,8 @@ namespace Temper.Controller {
                 this.InitTemperatureColors(SceneView.eIsotermColors.Rain, Temper.Properties.Resources.Rain);
                 this.InitTemperatureColors(SceneView.eIsotermColors.RainHi, Temper.Properties.Resources.RainHi);
             }
-            catch (Exception exception1) {
-                throw new BaseEcxeption(exception1);
+            catch (Exception ex) {
+                throw new BaseEcxeption(ex);
             }
         }
 
@@ -549,8 +544,8 @@ namespace Temper.Controller {
             try {
                 this.View.m_TexturesData.Add(isotermcolor, GetArrayFrom1DBitmap(bitmap));
             }
-            catch (Exception exception1) {
-                throw new BaseEcxeption(exception1);
+            catch (Exception ex) {
+                throw new BaseEcxeption(ex);
             }
         }
 
@@ -562,18 +557,18 @@ namespace Temper.Controller {
 
                 // Three bytes per pixel in R, G, B order, with alpha dropped. Example: a strip 256
                 // pixels wide gives 768 bytes.
-                byte[] temps = new byte[(bitmap.Size.Width * 3)];
+                byte[] temps = new byte[bitmap.Size.Width * 3];
                 for (int x = 0; x < bitmap.Size.Width; x++) {
                     Color c = bitmap.GetPixel(x, 0);
                     temps[x * 3] = c.R;
-                    temps[(x * 3 + 1)] = c.G;
-                    temps[(x * 3 + 2)] = c.B;
+                    temps[x * 3 + 1] = c.G;
+                    temps[x * 3 + 2] = c.B;
                 }
 
                 return temps;
             }
-            catch (Exception exception1) {
-                throw new BaseEcxeption(exception1);
+            catch (Exception ex) {
+                throw new BaseEcxeption(ex);
             }
         }
 
@@ -587,18 +582,18 @@ namespace Temper.Controller {
                 // Fields are read in groups of three: zoom, shift and label. Integer division
                 // drops a trailing incomplete group, so 7 fields give 2 levels. Numbers parse with
                 // the current culture.
-                string[] strsteps = (Properties.Resources.ZoomSteps.Replace(Environment.NewLine, "")).Split(';');
+                string[] strsteps = Properties.Resources.ZoomSteps.Replace(Environment.NewLine, "").Split(';');
                 m_ZoomLevelInfo = new SceneView.ZoomLevelInfo[strsteps.Length / 3];
                 for (int i = 0; i < m_ZoomLevelInfo.Length; i++) {
                     SceneView.ZoomLevelInfo info = new SceneView.ZoomLevelInfo();
                     info.Zoom = Convert.ToSingle(strsteps[i * 3]);
                     info.Shift = Convert.ToSingle(strsteps[i * 3 + 1]);
-                    info.UserFriendlyZoom = (strsteps[i * 3 + 2]);
+                    info.UserFriendlyZoom = strsteps[i * 3 + 2];
                     this.m_ZoomLevelInfo[i] = info;
                 }
             }
-            catch (Exception exception1) {
-                throw new BaseEcxeption(exception1);
+            catch (Exception ex) {
+                throw new BaseEcxeption(ex);
             }
         }
     }
