@@ -63,10 +63,10 @@ namespace Temper.Commands
 
                 var filenameNoExtension = Path.Combine(Path.GetDirectoryName(xyz_path), Path.GetFileNameWithoutExtension(xyz_path));
                 var geomfile = filenameNoExtension + ".xyz";
-                BaseFileAccessor isaccesor;
+                BaseFileAccessor accessor;
                 int p;
                 int f;
-                ValneTix.ExtArray<float> axexArray;
+                ValneTix.ExtArray<float> aXArray;
                 ValneTix.ExtArray<float> aYArray;
                 ValneTix.ExtArray<float> aZArray;
                 try
@@ -80,19 +80,19 @@ namespace Temper.Commands
                         using (var br = new BinaryReader(readerGeom.BaseStream))
                         {
                             construct.FileFullPath = geomfile;
-                            var isaccesorDef = new FileAccessor5();
-                            construct.FullArray = isaccesorDef.CreateFloat(100, br);
+                            var defaultAccessor = new FileAccessor5();
+                            construct.FullArray = defaultAccessor.CreateFloat(100, br);
                             if (br.PeekChar() == 'K')
                             {
-                                isaccesor = new FileAccessor5();
+                                accessor = new FileAccessor5();
                                 br.ReadByte();
                             }
                             else
                             {
-                                isaccesor = new FileAccessor4();
+                                accessor = new FileAccessor4();
                             }
-                            var initarray = isaccesor.ReadInt32(10, br).Array;
-                            if (isaccesor is FileAccessor4)
+                            var initarray = accessor.ReadInt32(10, br).Array;
+                            if (accessor is FileAccessor4)
                             {
                                 initarray[3] = 130;
                                 initarray[4] = -1;
@@ -139,11 +139,11 @@ namespace Temper.Commands
                             p = initarray[0];
                             construct.BoxCount = initarray[1];
                             f = initarray[2];
-                            axexArray = isaccesor.ReadFloat(p, br);
-                            aYArray = isaccesor.ReadFloat(p, br);
-                            aZArray = isaccesor.ReadFloat(p, br);
-                            construct.MaxX = axexArray.Max;
-                            construct.MinX = axexArray.Min;
+                            aXArray = accessor.ReadFloat(p, br);
+                            aYArray = accessor.ReadFloat(p, br);
+                            aZArray = accessor.ReadFloat(p, br);
+                            construct.MaxX = aXArray.Max;
+                            construct.MinX = aXArray.Min;
                             construct.CenterX = construct.MinX + (construct.MaxX - construct.MinX) / 2;
 
                             construct.MaxY = aYArray.Max;
@@ -162,12 +162,12 @@ namespace Temper.Commands
                             construct.MinZ = aZArray.Min;
                             construct.CenterZ = construct.MinZ + (construct.MaxZ - construct.MinZ) / 2;
 
-                            var boxesTEmp = isaccesor.ReadInt32(construct.BoxCount * 8, br).Array;
-                            construct.Connection = isaccesor.ReadInt32(f * 4, br).Array;
+                            var boxesTEmp = accessor.ReadInt32(construct.BoxCount * 8, br).Array;
+                            construct.Connection = accessor.ReadInt32(f * 4, br).Array;
                             construct.XYZ = new float[p * 3];
                             for (var i = 0; i < p; i++)
                             {
-                                construct.XYZ[i * 3] = axexArray.Array[i];
+                                construct.XYZ[i * 3] = aXArray.Array[i];
                                 construct.XYZ[i * 3 + 1] = aYArray.Array[i];
                                 construct.XYZ[i * 3 + 2] = aZArray.Array[i];
                             }
@@ -181,8 +181,8 @@ namespace Temper.Commands
                 var readRo = 0f;
                 var readRs = 0f;
 
-                var readok = 0;
-                var readckok = 0;
+                var snapshotCount = 0;
+                var mnmState = 0;
                 #region reading mnm file 
                 try
                 {
@@ -196,32 +196,32 @@ namespace Temper.Commands
                     }
                     if (mnmFileLen > 40)
                     {
-                        readckok = 1;
+                        mnmState = 1;
                         string text = File.ReadAllText(meanDatafile);
                         var text1 = text.Substring(1, 6);
-                        readok = Convert.ToInt32(text1);
-                        if (readok > 1)
+                        snapshotCount = Convert.ToInt32(text1);
+                        if (snapshotCount > 1)
                         {
-                            MessageBox.Show(@"Оттрыт файл с нестационарным температурным полем. Для просмотра используйте NumericUpDoun на панели. Сейчас открыт слепок №=0 (всего " + readok + @" слепков).");
+                            MessageBox.Show(@"Оттрыт файл с нестационарным температурным полем. Для просмотра используйте NumericUpDoun на панели. Сейчас открыт слепок №=0 (всего " + snapshotCount + @" слепков).");
                         }
 
-                        var nuqq = text.IndexOf("Ro=");
+                        var roPos = text.IndexOf("Ro=");
                         text1 = text.Substring(7, 1);
                         if (text1 == " ")
                             text1 = text.Substring(8, 1);
-                        var getRo = -1f;
+                        var value = -1f;
                         if (text1 == "-")
                         {
                             text1 = "-0," + text.Substring(10, 10).Trim();
-                            if (float.TryParse(text1, out getRo))
-                                readRo = (float) getRo;
+                            if (float.TryParse(text1, out value))
+                                readRo = value;
                         }
                         else
                         {
                             text1 = "0," + text.Substring(10, 10).Trim();
-                            getRo = -1f;
-                            if (float.TryParse(text1, out getRo))
-                                readRo = (float) getRo;
+                            value = -1f;
+                            if (float.TryParse(text1, out value))
+                                readRo = value;
                         }
 
                         text1 = text.Substring(21, 1);
@@ -229,32 +229,32 @@ namespace Temper.Commands
                         if (text1 == "-")
                         {
                             text1 = "-0," + text.Substring(23, 10).Trim();
-                            getRo = -1f;
-                            if (float.TryParse(text1, out getRo))
-                                readRs = (float) getRo;
+                            value = -1f;
+                            if (float.TryParse(text1, out value))
+                                readRs = value;
                         }
                         else
                         {
                             text1 = "0," + text.Substring(23, 10).Trim();
-                            getRo = -1f;
-                            if (float.TryParse(text1, out getRo))
-                                readRs = (float) getRo;
+                            value = -1f;
+                            if (float.TryParse(text1, out value))
+                                readRs = value;
                         }
 
-                        if (nuqq > -1)
+                        if (roPos > -1)
                         {
-                            var numqqqCStr = "0," + text.Substring(nuqq + 5, 11).Trim().Replace("D", "E");
-                            var numqqq = -1f;
-                            if (float.TryParse(numqqqCStr, out numqqq))
+                            var roText = "0," + text.Substring(roPos + 5, 11).Trim().Replace("D", "E");
+                            var ro = -1f;
+                            if (float.TryParse(roText, out ro))
                             {
-                                construct.Ro = numqqq;
+                                construct.Ro = ro;
                             }
                         }
                       }
                     else
                     {
-                        readckok = -1;
-                        readok = 1;
+                        mnmState = -1;
+                        snapshotCount = 1;
                     }
                 }
                 catch (Exception exe)
@@ -274,80 +274,79 @@ namespace Temper.Commands
                             using (var br = new BinaryReader(readerTemp.BaseStream))
                             {
                                 long ksoob = 1;
-                                long precenrDz = 0;
+                                long fileLength = 0;
 
                                 var fileSym = 1277;
                                 var staticd = (int) construct.FullArray.Array[5];
-                                long sof;
-                                object[] ooo;
+                                long snapshotSize;
+                                object[] message;
 
-                                if (isaccesor is FileAccessor4)
+                                if (accessor is FileAccessor4)
                                 {
                                     var fi = new FileInfo(heateddataFileName);
-                                    precenrDz = fi.Length - 409; // 409 byte offset
+                                    fileLength = fi.Length - 409; // 409 byte offset
                                     var iz1 = p/64;
                                     var ost1 = p - iz1*64;
                                     var nd = 1L;
                                     if (ost1 == 0)
                                         nd = 0;
-                                    sof = (iz1 + nd)*8 + iz1*16*16 + ost1*4;
-                                    ksoob = precenrDz/sof;
-                                    isaccesor.ReadInt32(100, br);
+                                    snapshotSize = (iz1 + nd)*8 + iz1*16*16 + ost1*4;
+                                    ksoob = fileLength/snapshotSize;
+                                    accessor.ReadInt32(100, br);
                                 }
                                 else
                                 {
                                     var fi = new FileInfo(heateddataFileName);
-                                    precenrDz = fi.Length;
+                                    fileLength = fi.Length;
                                     var iz1 = p/32;
                                     var ost1 = p - iz1*32;
                                     var nd = 1L;
                                     if (ost1 == 0)
                                         nd = 0;
-                                    sof = (iz1 + nd)*2 + iz1*16*8 + ost1*4;
+                                    snapshotSize = (iz1 + nd)*2 + iz1*16*8 + ost1*4;
                                     var iz2 = f/32;
                                     var ost2 = f - iz2*32;
                                     nd = 1L;
                                     if (ost2 == 0)
                                         nd = 0;
-                                    var ofse5 = (iz2 + nd)*2 + iz2*128 + ost2*4;
-                                    ksoob = (precenrDz - 410 - ofse5)/sof;
+                                    var alamSize = (iz2 + nd)*2 + iz2*128 + ost2*4;
+                                    ksoob = (fileLength - 410 - alamSize)/snapshotSize;
                                     br.ReadBytes(1);
-                                    var dhkdRecordCount = isaccesor.ReadInt32(100, br).Array;
-                                    construct.FullArray.Array[13] = dhkdRecordCount[7];
-                                    construct.FullArray.Array[14] = dhkdRecordCount[8];
-                                    construct.FullArray.Array[15] = dhkdRecordCount[9];
+                                    var header = accessor.ReadInt32(100, br).Array;
+                                    construct.FullArray.Array[13] = header[7];
+                                    construct.FullArray.Array[14] = header[8];
+                                    construct.FullArray.Array[15] = header[9];
 
-                                    if (Math.Abs(precenrDz - (sof*readok + ofse5 + 410)) < 10)
+                                    if (Math.Abs(fileLength - (snapshotSize*snapshotCount + alamSize + 410)) < 10)
                                         fileSym = 1288;
                                     else
                                     {
                                         MessageBox.Show(
                                             " Не произведен расчет на сервере. Искажения будут отображены не корректно! Произведите расчет на сервере. Дискретизацию и Граничные условия изменять не надо.");
-                                        ksoob = (precenrDz - 410)/sof;
+                                        ksoob = (fileLength - 410)/snapshotSize;
                                         fileSym = 1277;
-                                        if (Math.Abs(precenrDz - (sof*readok + 410)) > 10)
+                                        if (Math.Abs(fileLength - (snapshotSize*snapshotCount + 410)) > 10)
                                         {
-                                            ooo =
-                                                new object[] {"lenf: ", precenrDz, " ofse: ", sof, " ofse5: ", ofse5, " dl=", precenrDz - sof - 410};
-                                            MessageBox.Show(string.Concat(ooo));
+                                            message =
+                                                new object[] {"lenf: ", fileLength, " ofse: ", snapshotSize, " ofse5: ", alamSize, " dl=", fileLength - snapshotSize - 410};
+                                            MessageBox.Show(string.Concat(message));
                                         }
                                     }
                                 }
 
-                                if ((ksoob != readok) && ((readok != 0)))
+                                if ((ksoob != snapshotCount) && ((snapshotCount != 0)))
                                 {
-                                    ooo = new Object[] {"Errors!!!ks: ", readok, " <>  ns: ", ksoob};
-                                    MessageBox.Show(string.Concat(ooo));
+                                    message = new Object[] {"Errors!!!ks: ", snapshotCount, " <>  ns: ", ksoob};
+                                    MessageBox.Show(string.Concat(message));
                                 }
-                                ksoob = readok;
-                                var SnepshotFirst = ksoob;
+                                ksoob = snapshotCount;
                                 if (ksoob > 1)
                                 {
                                     construct.Nestacionary = new float[p*ksoob];
                                     long p1 = 0;
                                     for (var i = 0; i < ksoob; i++)
                                     {
-                                        construct.Temeratures = isaccesor.ReadFloat(p, br);
+                                        construct.Temeratures = accessor.ReadFloat(p, br);
                                         for (var j = 0; j < p; j++)
                                         {
                                             construct.Nestacionary[p1 + j] = construct.Temeratures.Array[j];
@@ -355,18 +354,18 @@ namespace Temper.Commands
                                         p1 = p1 + p;
                                     }
                                     if (fileSym == 1277)
-                                        construct.alam = isaccesor.CreateFloat(f, br);
+                                        construct.alam = accessor.CreateFloat(f, br);
                                     else
-                                        construct.alam = isaccesor.ReadFloat(f, br);
-                                    var ktmin = -1;
-                                    var ktmax = -1;
-                                    var tmkkstart = -1;
-                                    var tmkkend = -1;
+                                        construct.alam = accessor.ReadFloat(f, br);
+                                    var maxInaccuracyFace = -1;
+                                    var maxInaccuracySnapshot = -1;
+                                    var minTempSnapshot = -1;
+                                    var maxTempSnapshot = -1;
 
 
-                                    var maxmaxtemp = (float) -999;
-                                    var minmintemp = (float) 999999;
-                                    var mesansmax = -10.0f;
+                                    var maxmaxtemp = -999f;
+                                    var minmintemp = 999999f;
+                                    var maxInaccuracy = -10.0f;
 
                                     p1 = 0;
                                     for (var i = 0; i < ksoob; i++)
@@ -382,24 +381,24 @@ namespace Temper.Commands
                                             if (ta > maxmaxtemp)
                                             {
                                                 maxmaxtemp = ta;
-                                                tmkkend = i;
+                                                maxTempSnapshot = i;
                                             }
                                             if (ta < minmintemp)
                                             {
                                                 minmintemp = ta;
-                                                tmkkstart = i;
+                                                minTempSnapshot = i;
                                             }
 
                                             var tb = construct.Nestacionary[p1 + mb];
                                             if (tb > maxmaxtemp)
                                             {
                                                 maxmaxtemp = tb;
-                                                tmkkend = i;
+                                                maxTempSnapshot = i;
                                             }
                                             if (tb < minmintemp)
                                             {
                                                 minmintemp = tb;
-                                                tmkkstart = i;
+                                                minTempSnapshot = i;
                                             }
 
 
@@ -407,12 +406,12 @@ namespace Temper.Commands
                                             if (tc < minmintemp)
                                             {
                                                 minmintemp = tc;
-                                                tmkkstart = i;
+                                                minTempSnapshot = i;
                                             }
                                             if (tc > maxmaxtemp)
                                             {
                                                 maxmaxtemp = tc;
-                                                tmkkend = i;
+                                                maxTempSnapshot = i;
                                             }
 
                                             var td = construct.Nestacionary[p1 + md];
@@ -420,63 +419,62 @@ namespace Temper.Commands
                                             if (td < minmintemp)
                                             {
                                                 minmintemp = td;
-                                                tmkkstart = i;
+                                                minTempSnapshot = i;
                                             }
                                             if (td > maxmaxtemp)
                                             {
                                                 maxmaxtemp = td;
-                                                tmkkend = i;
+                                                maxTempSnapshot = i;
                                             }
 
 
-                                            var mesans = Math.Abs((ta + tc - (tb + td))*0.5f);
-                                            if (mesans > mesansmax)
+                                            var inaccuracy = Math.Abs((ta + tc - (tb + td))*0.5f);
+                                            if (inaccuracy > maxInaccuracy)
                                             {
-                                                mesansmax = mesans;
-                                                ktmin = m;
-                                                ktmax = i;
+                                                maxInaccuracy = inaccuracy;
+                                                maxInaccuracyFace = m;
+                                                maxInaccuracySnapshot = i;
                                             }
                                         }
                                         p1 = p1 + p;
                                     }
-                                    construct.FullArray.Array[8] = mesansmax;
-                                    construct.FullArray.Array[9] = ktmin;
+                                    construct.FullArray.Array[8] = maxInaccuracy;
+                                    construct.FullArray.Array[9] = maxInaccuracyFace;
 
 
-                                    var cnt = (float) 123;
-                                    cnt = axexArray.Array[construct.Connection[ktmin*4]];
-                                    cnt = cnt + axexArray.Array[construct.Connection[ktmin*4 + 1]];
-                                    cnt = cnt + axexArray.Array[construct.Connection[ktmin*4 + 2]];
-                                    cnt = cnt + axexArray.Array[construct.Connection[ktmin*4 + 3]];
+                                    var center = aXArray.Array[construct.Connection[maxInaccuracyFace*4]];
+                                    center = center + aXArray.Array[construct.Connection[maxInaccuracyFace*4 + 1]];
+                                    center = center + aXArray.Array[construct.Connection[maxInaccuracyFace*4 + 2]];
+                                    center = center + aXArray.Array[construct.Connection[maxInaccuracyFace*4 + 3]];
 
-                                    cnt = cnt*0.25f;
-                                    construct.FullArray.Array[28] = cnt;
+                                    center = center*0.25f;
+                                    construct.FullArray.Array[28] = center;
 
-                                    cnt = aYArray.Array[construct.Connection[ktmin*4]];
-                                    cnt = cnt + aYArray.Array[construct.Connection[ktmin*4 + 1]];
-                                    cnt = cnt + aYArray.Array[construct.Connection[ktmin*4 + 2]];
-                                    cnt = cnt + aYArray.Array[construct.Connection[ktmin*4 + 3]];
+                                    center = aYArray.Array[construct.Connection[maxInaccuracyFace*4]];
+                                    center = center + aYArray.Array[construct.Connection[maxInaccuracyFace*4 + 1]];
+                                    center = center + aYArray.Array[construct.Connection[maxInaccuracyFace*4 + 2]];
+                                    center = center + aYArray.Array[construct.Connection[maxInaccuracyFace*4 + 3]];
 
-                                    cnt = cnt*0.25f;
-                                    construct.FullArray.Array[29] = cnt;
-                                    cnt = aZArray.Array[construct.Connection[ktmin*4]];
-                                    cnt = cnt + aZArray.Array[construct.Connection[ktmin*4 + 1]];
-                                    cnt = cnt + aZArray.Array[construct.Connection[ktmin*4 + 2]];
-                                    cnt = cnt + aZArray.Array[construct.Connection[ktmin*4 + 3]];
+                                    center = center*0.25f;
+                                    construct.FullArray.Array[29] = center;
+                                    center = aZArray.Array[construct.Connection[maxInaccuracyFace*4]];
+                                    center = center + aZArray.Array[construct.Connection[maxInaccuracyFace*4 + 1]];
+                                    center = center + aZArray.Array[construct.Connection[maxInaccuracyFace*4 + 2]];
+                                    center = center + aZArray.Array[construct.Connection[maxInaccuracyFace*4 + 3]];
 
-                                    cnt = cnt*0.25f;
-                                    construct.FullArray.Array[30] = cnt;
+                                    center = center*0.25f;
+                                    construct.FullArray.Array[30] = center;
 
 
-                                    construct.FullArray.Array[25] = ktmax;
-                                    construct.FullArray.Array[27] = SnepshotFirst;
-                                    construct.FullArray.Array[31] = tmkkstart;
-                                    construct.FullArray.Array[32] = tmkkend;
+                                    construct.FullArray.Array[25] = maxInaccuracySnapshot;
+                                    construct.FullArray.Array[27] = snapshotCount;
+                                    construct.FullArray.Array[31] = minTempSnapshot;
+                                    construct.FullArray.Array[32] = maxTempSnapshot;
 
                                     ksoob = 1; // первый слепок
 
-                                    if (ksoob > SnepshotFirst)
-                                        ksoob = SnepshotFirst;
+                                    if (ksoob > snapshotCount)
+                                        ksoob = snapshotCount;
                                     if (ksoob < 1)
                                         ksoob = 1;
                                     p1 = (ksoob - 1)*p;
@@ -486,58 +484,58 @@ namespace Temper.Commands
                                         construct.Temeratures.Array[i] = construct.Nestacionary[p1 + i];
                                     }
 
-                                    construct.Ns = SnepshotFirst;
-                                    if (isaccesor is FileAccessor4)
+                                    construct.Ns = snapshotCount;
+                                    if (accessor is FileAccessor4)
                                     {
-                                        isaccesor = new FileAccessor5();
-                                        construct.alam = isaccesor.CreateFloat(f, br);
-                                        isaccesor = new FileAccessor4();
+                                        accessor = new FileAccessor5();
+                                        construct.alam = accessor.CreateFloat(f, br);
+                                        accessor = new FileAccessor4();
                                     }
                                 }
                                 else if ((staticd == 1288) && (fileSym == 1288))
                                 {
                                     MessageBox.Show("Старая версия файла! Произведите пересохранение файлов.");
-                                    construct.Temeratures = isaccesor.ReadFloat(p, br);
-                                    if (isaccesor is FileAccessor4)
+                                    construct.Temeratures = accessor.ReadFloat(p, br);
+                                    if (accessor is FileAccessor4)
                                     {
-                                        isaccesor = new FileAccessor5();
-                                        construct.alam = isaccesor.CreateFloat(f, br);
-                                        isaccesor = new FileAccessor4();
+                                        accessor = new FileAccessor5();
+                                        construct.alam = accessor.CreateFloat(f, br);
+                                        accessor = new FileAccessor4();
                                     }
                                     else
                                     {
                                         MessageBox.Show("Static 1288 read");
-                                        construct.alam = isaccesor.CreateFloat(f, br);
+                                        construct.alam = accessor.CreateFloat(f, br);
                                     }
                                 }
                                 else
                                 {
                                     if (fileSym == 1277)
                                     {
-                                        if (isaccesor is FileAccessor4)
+                                        if (accessor is FileAccessor4)
                                         {
-                                            isaccesor = new FileAccessor5();
-                                            construct.alam = isaccesor.CreateFloat(f, br);
-                                            isaccesor = new FileAccessor4();
+                                            accessor = new FileAccessor5();
+                                            construct.alam = accessor.CreateFloat(f, br);
+                                            accessor = new FileAccessor4();
                                         }
                                         else
-                                            construct.alam = isaccesor.CreateFloat(f, br);
-                                        construct.Temeratures = isaccesor.ReadFloat(p, br);
+                                            construct.alam = accessor.CreateFloat(f, br);
+                                        construct.Temeratures = accessor.ReadFloat(p, br);
                                     }
                                     else
                                     {
-                                        construct.Temeratures = isaccesor.ReadFloat(p, br);
-                                        construct.alam = isaccesor.ReadFloat(f, br);
+                                        construct.Temeratures = accessor.ReadFloat(p, br);
+                                        construct.alam = accessor.ReadFloat(f, br);
                                     }
                                 }
                             }
                         }
                         construct.Temeratures.Max = -999999999;
                         construct.Temeratures.Min = 999999999;
-                        if (readok > 1) // read info from mnm
+                        if (snapshotCount > 1) // read info from mnm
                         {
                             var l = 0;
-                            for (var j = 0; j < readok; j++)
+                            for (var j = 0; j < snapshotCount; j++)
                             {
                                 for (var i = 0; i < p; i++)
                                 {
@@ -583,8 +581,8 @@ namespace Temper.Commands
                             construct.FullArray.Array[18] = construct.Temeratures.Max;
                         }
 
-                        construct.Temeratures.Max = construct.Temeratures.Max + (float) 0.001; // need for trasholds in messages
-                        if (readckok == 1)
+                        construct.Temeratures.Max = construct.Temeratures.Max + 0.001f; // need for trasholds in messages
+                        if (mnmState == 1)
                         {
                             readRs = readRs + 0.001f;
                             construct.Temeratures.Max = readRs;
@@ -605,17 +603,17 @@ namespace Temper.Commands
                     }
                     for (var i = 0; i < p; i++)
                     {
-                        var ww = (int) ((aZArray.Array[i] - construct.MinZ)*100 + 0.05f);
+                        var zLevel = (int) ((aZArray.Array[i] - construct.MinZ)*100 + 0.05f);
 
-                        arrayDiagram[ww] = arrayDiagram[ww] + 1;
+                        arrayDiagram[zLevel] = arrayDiagram[zLevel] + 1;
                     }
-                    var wwww = 0;
+                    var zLevels = 0;
                     for (var i = 0; i < maxz; i++)
                     {
                         if (arrayDiagram[i] != 0)
-                            wwww++;
+                            zLevels++;
                     }
-                    construct.FullArray.Array[26] = wwww;
+                    construct.FullArray.Array[26] = zLevels;
                 }
                 catch (Exception exe)
                 {
