@@ -64,13 +64,12 @@ namespace Temper.Model.FileAccessors
                 array.Min = int.MaxValue;
                 array.Max = int.MinValue;
 
-                int _4 = 4;
                 int startPos = 0;
                 while (startPos < length)
                 {
                     // Each block starts with a 16-bit byte count followed by a 16-bit value that
                     // is skipped; 40 bytes give 10 values.
-                    int intCountPerBlock = br.ReadInt16() / _4;
+                    int intCountPerBlock = br.ReadInt16() / 4;
                     CheckBlock(intCountPerBlock, length - startPos);
                     br.ReadInt16();//skip 
 
@@ -104,7 +103,7 @@ namespace Temper.Model.FileAccessors
             try
             {
                 CheckLength(length, br);
-                ValneTix.ExtArray < float> array = new ValneTix.ExtArray<float>();
+                ValneTix.ExtArray<float> array = new ValneTix.ExtArray<float>();
                 array.Array = new float[length];
                 int startPos = 0;
                 array.Min = float.MaxValue;
@@ -145,16 +144,15 @@ namespace Temper.Model.FileAccessors
             try
             {
                 CheckLength(length, br);
-                ValneTix.ExtArray < float> array = new ValneTix.ExtArray<float>();
+                ValneTix.ExtArray<float> array = new ValneTix.ExtArray<float>();
                 array.Array = new float[length];
                 array.Min = float.MaxValue;
                 array.Max = float.MinValue;
 
-                int _4 = 4;
                 int startPos = 0;
                 while (startPos < length)
                 {
-                    int floatCountPerBlock = br.ReadInt16() / _4;
+                    int floatCountPerBlock = br.ReadInt16() / 4;
                     CheckBlock(floatCountPerBlock, length - startPos);
                     br.ReadInt16();//skip 
 
@@ -242,7 +240,7 @@ namespace Temper.Model.FileAccessors
             try
             {
                 // Reads nothing from the stream: every element is 1, and so are Min and Max.
-                ValneTix.ExtArray< float> array = new ValneTix.ExtArray<float>(); 
+                ValneTix.ExtArray<float> array = new ValneTix.ExtArray<float>(); 
                 array.Array = new float[length];
                 int startPos = 0;
                 array.Min = float.MaxValue;
