@@ -12,7 +12,7 @@ namespace Temper.View
 
         #region public members
 
-        public abstract void ReCalculate(Temper.Model.Construction m_construction, byte[] colors);
+        public abstract void ReCalculate(Temper.Model.Construction construction, byte[] colors);
 
         #endregion
 
@@ -36,28 +36,28 @@ namespace Temper.View
     public class Temperatures : aIsotermsData
     {
 
-        public override void ReCalculate(Temper.Model.Construction m_construction, byte[] colors)
+        public override void ReCalculate(Temper.Model.Construction construction, byte[] colors)
         {
             try
             {
-                if ((m_construction != null) && (m_construction.Temeratures != null) && (m_construction.Temeratures.Array != null))
+                if ((construction != null) && (construction.Temeratures != null) && (construction.Temeratures.Array != null))
                 {
-                    float[] temper = m_construction.Temeratures.Array;
+                    float[] temper = construction.Temeratures.Array;
                     // массив тмператур - координат в текстуре
                     m_TextureCoord = new float[temper.Length];
                     // количество цветов в палитре
                     int countcolors = colors.Length / 3;
                     // Max - Min
-                    float maxmin = m_construction.Temeratures.Max - m_construction.Temeratures.Min;
+                    float maxmin = construction.Temeratures.Max - construction.Temeratures.Min;
 
                     m_Legenda = new float[countcolors + 1];
                     // Legend holds countcolors+1 bounds; the ends are set exactly so rounding in
                     // the loop cannot shift Min or Max.
-                    m_Legenda[0] = m_construction.Temeratures.Min;
-                    m_Legenda[countcolors] = m_construction.Temeratures.Max;
+                    m_Legenda[0] = construction.Temeratures.Min;
+                    m_Legenda[countcolors] = construction.Temeratures.Max;
                     for (int i = 1; i < countcolors; i++)
                     {
-                        m_Legenda[i] = m_construction.Temeratures.Min + (maxmin / countcolors) * i;
+                        m_Legenda[i] = construction.Temeratures.Min + (maxmin / countcolors) * i;
                     }
 
                     // Texture coordinates span 0..countcolors/32, so the colour scale fills the
@@ -67,7 +67,7 @@ namespace Temper.View
 
                     for (int i = 0; i < temper.Length; i++)
                     {
-                        float tt = temper[i] - m_construction.Temeratures.Min;
+                        float tt = temper[i] - construction.Temeratures.Min;
                         // A zero range (Max equal to Min) gives 0/0, so every coordinate becomes
                         // NaN rather than throwing.
                         float xcoord = (tt / maxmin) * xcoordcount;
@@ -103,14 +103,14 @@ namespace Temper.View
             return Math.Abs(t0 + t2 - (t1 + t3)) * 0.5f;
         }
 
-        public override void ReCalculate(Temper.Model.Construction m_construction, byte[] colors)
+        public override void ReCalculate(Temper.Model.Construction construction, byte[] colors)
         {
             try
             {
-                if ((m_construction != null) && (m_construction.Temeratures != null) && (m_construction.Temeratures.Array != null))
+                if ((construction != null) && (construction.Temeratures != null) && (construction.Temeratures.Array != null))
                 {
-                    float[] temper = m_construction.Temeratures.Array;
-                    int[] IDs = m_construction.Connection;
+                    float[] temper = construction.Temeratures.Array;
+                    int[] IDs = construction.Connection;
                     // Connection holds four node indices per cell, so there is one coordinate per
                     // cell; trailing indices beyond a multiple of four are ignored.
                     m_TextureCoord = new float[IDs.Length / 4];
@@ -137,7 +137,7 @@ namespace Temper.View
                         int ID4 = IDs[i * 4 + 3];
                         // alam is read per cell, so it needs at least as many entries as there are
                         // cells.
-                        float thick = m_construction.alam.Array[i];
+                        float thick = construction.alam.Array[i];
                         float innac = CalcInnac(temper[ID1], temper[ID2], temper[ID3], temper[ID4], thick);
                         innacuratys[i] = innac;
                         min = Math.Min(min, innac);
@@ -156,36 +156,36 @@ namespace Temper.View
 
                   
                     //вставка
-                    float fmax = (m_construction.XYZ[I1 * 3] + m_construction.XYZ[I2 * 3] + m_construction.XYZ[I3 * 3] + m_construction.XYZ[I4 * 3]) * 0.25f;
-                    m_construction.FullArray.Array[10] = fmax;
+                    float center = (construction.XYZ[I1 * 3] + construction.XYZ[I2 * 3] + construction.XYZ[I3 * 3] + construction.XYZ[I4 * 3]) * 0.25f;
+                    construction.FullArray.Array[10] = center;
                     // Slots 28-30 and 8-9 are written only while slot 27 is zero, while slots
                     // 10-12 always take the current centre.
-                    if (m_construction.FullArray.Array[27] == 0)
+                    if (construction.FullArray.Array[27] == 0)
                     {
-                        m_construction.FullArray.Array[28] = fmax;
+                        construction.FullArray.Array[28] = center;
                     }
 
-                    fmax = (m_construction.XYZ[I1 * 3+1] + m_construction.XYZ[I2 * 3+1] + m_construction.XYZ[I3 * 3+1] + m_construction.XYZ[I4 * 3+1])* 0.25f ;
-                    m_construction.FullArray.Array[11] = fmax;
-                    if (m_construction.FullArray.Array[27] == 0)
+                    center = (construction.XYZ[I1 * 3+1] + construction.XYZ[I2 * 3+1] + construction.XYZ[I3 * 3+1] + construction.XYZ[I4 * 3+1])* 0.25f ;
+                    construction.FullArray.Array[11] = center;
+                    if (construction.FullArray.Array[27] == 0)
                     {
-                        m_construction.FullArray.Array[29] = fmax;
+                        construction.FullArray.Array[29] = center;
                     }
 
-                    fmax = (m_construction.XYZ[I1 * 3+2] + m_construction.XYZ[I2 * 3+2] + m_construction.XYZ[I3 * 3+2] + m_construction.XYZ[I4 * 3+2]) * 0.25f;
-                    m_construction.FullArray.Array[12] = fmax;
-                    if (m_construction.FullArray.Array[27] == 0)
+                    center = (construction.XYZ[I1 * 3+2] + construction.XYZ[I2 * 3+2] + construction.XYZ[I3 * 3+2] + construction.XYZ[I4 * 3+2]) * 0.25f;
+                    construction.FullArray.Array[12] = center;
+                    if (construction.FullArray.Array[27] == 0)
                     {
-                        m_construction.FullArray.Array[30] = fmax;
+                        construction.FullArray.Array[30] = center;
                     }
 
 
-                    if (m_construction.FullArray.Array[27] == 0)
+                    if (construction.FullArray.Array[27] == 0)
                     {
-                        m_construction.FullArray.Array[8] = max;
+                        construction.FullArray.Array[8] = max;
                         // The cell index is stored as a float, so very large indices lose
                         // precision.
-                        m_construction.FullArray.Array[9] = MaxMassivID;
+                        construction.FullArray.Array[9] = MaxMassivID;
                     }
 
                     int countcolors = colors.Length / 3;
