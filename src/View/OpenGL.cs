@@ -124,7 +124,7 @@ namespace Temper.View
         /// <param name="value">Вид перерисовки.</param>
         private void m_scene_ViewChanged(object sender, bool? value)
         {
-            bool mdVBO = false;
+            bool objects = false;
             bool surface = false;
             bool grids = false;
 
@@ -132,7 +132,7 @@ namespace Temper.View
             // frame rebuilds them from the current scene.
             if (m_scene.View.SceneDrawType == SceneView.eSceneDrawType.None)
             {
-                mdVBO = true;
+                objects = true;
                 surface = true;
                 grids = true;
             }
@@ -147,7 +147,7 @@ namespace Temper.View
                     m_lXYZ = m_scene.Construction.XYZ;
                     m_lConnection = m_scene.Construction.Connection;
 
-                    mdVBO = true;
+                    objects = true;
                     surface = true;
                     grids = true;
                 }
@@ -165,7 +165,7 @@ namespace Temper.View
                     m_SceneTemperatureType = m_scene.View.SceneTemperatureType;
                     m_lSceneDrawType = m_scene.View.SceneDrawType;
 
-                    mdVBO = true;
+                    objects = true;
                 }
 
                 if (m_scene.View.IsotermData != null)
@@ -180,7 +180,7 @@ namespace Temper.View
                         m_lIsotermColors = m_scene.View.IsotermColors; // цветовая схема 
                         m_SceneTemperatureType = m_scene.View.SceneTemperatureType; // отображение с изотермами или с интерполяцией текстурой
                         m_lSceneDrawType = m_scene.View.SceneDrawType; // режим демонстрации
-                        mdVBO = true;
+                        objects = true;
                     }
                 }
 
@@ -199,7 +199,7 @@ namespace Temper.View
 
             // The display lists are only marked stale here. They are rebuilt on the next Paint or
             // Pick, so this handler never needs an active OpenGL context.
-            if (mdVBO)
+            if (objects)
             {
                 //отмечаем, что нужно перерисовать объёмы
                 listDrawObjectsListIsActual = false;
@@ -588,14 +588,13 @@ namespace Temper.View
             {
                 gr.glNewList(listDrawWireListId, GRV11.GR.GL_COMPILE);
 
-                bool isSolid;
+                bool isTranslucent;
                 Color alpha = m_scene.View.WireColor;
-                // Despite its name, isSolid is true for a colour that is not fully opaque (alpha
-                // below 255). Only then is alpha blending switched on, and it is switched off
-                // again inside the same list.
-                isSolid = alpha.A < 255;
+                // Only a colour that is not fully opaque switches alpha blending on, and it is
+                // switched off again inside the same list.
+                isTranslucent = alpha.A < 255;
 
-                if (isSolid)
+                if (isTranslucent)
                 {
                     gr.glEnable(GRV11.GR.GL_BLEND);
                     gr.glBlendFunc(GRV11.GR.GL_SRC_ALPHA, GRV11.GR.GL_ONE_MINUS_SRC_ALPHA);
@@ -632,7 +631,7 @@ namespace Temper.View
 
                 gr.glDisable(GRV11.GR.GL_CULL_FACE);
 
-                if (isSolid)
+                if (isTranslucent)
                 {
                     gr.glDisable(GRV11.GR.GL_BLEND);
                 }
@@ -651,9 +650,9 @@ namespace Temper.View
         {
             if (m_scene.View.IsPoligonSelected)
             {
-                float x = (float)m_scene.View.LastClickCoordinate.X;
-                float y = (float)m_scene.View.LastClickCoordinate.Y;
-                float z = (float)m_scene.View.LastClickCoordinate.Z;
+                float x = m_scene.View.LastClickCoordinate.X;
+                float y = m_scene.View.LastClickCoordinate.Y;
+                float z = m_scene.View.LastClickCoordinate.Z;
 
                 // A small yellow point is drawn first and then a larger black one at the same
                 // spot. The depth test passes on equal depth only for the first, so the black
@@ -691,9 +690,9 @@ namespace Temper.View
             // while drawing.
             if (m_scene.View.IsPoligonSelected && (m_scene.Construction.FullArray.Array[20] == 4))
             {
-                float x = (float)m_scene.Construction.FullArray.Array[10];
-                float y = (float)m_scene.Construction.FullArray.Array[11];
-                float z = (float)m_scene.Construction.FullArray.Array[12];
+                float x = m_scene.Construction.FullArray.Array[10];
+                float y = m_scene.Construction.FullArray.Array[11];
+                float z = m_scene.Construction.FullArray.Array[12];
 
                 gr.glPointSize(5f);
                 Color c = Color.White;
@@ -718,9 +717,9 @@ namespace Temper.View
             }
             if ((m_scene.Construction.FullArray.Array[16] == 0) || (m_scene.Construction.FullArray.Array[19] != -1))
             {
-                float x = (float)m_scene.Construction.FullArray.Array[22];
-                float y = (float)m_scene.Construction.FullArray.Array[23];
-                float z = (float)m_scene.Construction.FullArray.Array[24];
+                float x = m_scene.Construction.FullArray.Array[22];
+                float y = m_scene.Construction.FullArray.Array[23];
+                float z = m_scene.Construction.FullArray.Array[24];
 
                 gr.glPointSize(5f);
                 Color c = Color.White;
@@ -948,10 +947,8 @@ namespace Temper.View
             gr.glLoadIdentity();
 
             #region Пременные для вывода.
-            SizeF window = grControl.ClientSize;
-
             // установим некоторые параметры отображения и координаты вывода.
-            int iWidth = (int)window.Width;
+            int iWidth = grControl.ClientSize.Width;
             int iHeight = grControl.ClientSize.Height;
             int shiftPixelY = 30;
             int textShiftX = 10;
@@ -1224,16 +1221,16 @@ namespace Temper.View
             //берём первую текстуру, чтобы обратиться к тип. данных
             texture = m_scene.View.m_TexturesData[Controller.SceneView.eIsotermColors.IronHi];
 
-            foreach (KeyValuePair<SceneView.eIsotermColors, byte[]> coordinat in m_scene.View.m_TexturesData)
+            foreach (KeyValuePair<SceneView.eIsotermColors, byte[]> palette in m_scene.View.m_TexturesData)
             {
                 // One texture name is made for each colour scheme, and the mapping from scheme to
                 // name is kept. A scheme missing from m_TexturesData throws KeyNotFoundException
                 // when it is drawn.
                 gr.glGenTextures(1, textureIndex);
-                Bind1DTexture(coordinat.Value, textureIndex[0]);
+                Bind1DTexture(palette.Value, textureIndex[0]);
 
                 // Запоминаем соответствие.
-                m_TexturesIndex.Add(coordinat.Key, textureIndex[0]);
+                m_TexturesIndex.Add(palette.Key, textureIndex[0]);
             }
         }
 
