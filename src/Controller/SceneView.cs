@@ -35,7 +35,7 @@ namespace Temper.Controller
 		private Point3d m_Rotate;
 		private Point3d m_CameraPosition;
 		private eSceneDrawType m_SceneDrawType;
-		private eIsotermColors m_IsotermType = eIsotermColors.Rain;
+		private eIsotermColors m_IsotermColors = eIsotermColors.Rain;
 		private eWireType m_WireType = eWireType.WireFrame;
 		private eSceneTemperatureType m_SceneTemperatureType = eSceneTemperatureType.TemperatureTexture;
 		private aIsotermsData m_Temperature;
@@ -70,14 +70,14 @@ namespace Temper.Controller
 		#region Public Properties
 		public eIsotermColors IsotermColors
 		{
-			get { return m_IsotermType; }
+			get { return m_IsotermColors; }
 			set
 			{
 				try
 				{
-					if (m_IsotermType != value)
+					if (m_IsotermColors != value)
 					{
-						m_IsotermType = value;
+						m_IsotermColors = value;
 						OnChanged();
 					}
 				}
@@ -414,31 +414,31 @@ namespace Temper.Controller
 				{
 					if (IsPoligonSelected)
 					{
-						Point3d[] toRetrun = new Point3d[4];
+						Point3d[] toReturn = new Point3d[4];
 						// Vertex coordinates are packed as x,y,z triples in XYZ, so vertex v
 						// starts at v*3.
 						int n = m_SelectedPolygonIndex.Value * 4;
 						int tmp = m_scene.Construction.Connection[n] * 3;
-						toRetrun[0] = new Point3d(
+						toReturn[0] = new Point3d(
 							m_scene.Construction.XYZ[tmp],
 							m_scene.Construction.XYZ[tmp + 1],
 							m_scene.Construction.XYZ[tmp + 2]);
 						tmp = m_scene.Construction.Connection[n + 1] * 3;
-						toRetrun[1] = new Point3d(
+						toReturn[1] = new Point3d(
 							m_scene.Construction.XYZ[tmp],
 							m_scene.Construction.XYZ[tmp + 1],
 							m_scene.Construction.XYZ[tmp + 2]);
 						tmp = m_scene.Construction.Connection[n + 2] * 3;
-						toRetrun[2] = new Point3d(
+						toReturn[2] = new Point3d(
 							m_scene.Construction.XYZ[tmp],
 							m_scene.Construction.XYZ[tmp + 1],
 							m_scene.Construction.XYZ[tmp + 2]);
 						tmp = m_scene.Construction.Connection[n + 3] * 3;
-						toRetrun[3] = new Point3d(
+						toReturn[3] = new Point3d(
 							m_scene.Construction.XYZ[tmp],
 							m_scene.Construction.XYZ[tmp + 1],
 							m_scene.Construction.XYZ[tmp + 2]);
-						return toRetrun;
+						return toReturn;
 					}
 					else
 					{
@@ -761,8 +761,8 @@ namespace Temper.Controller
 
 				// Both data sets are rebuilt with the texture of the current palette;
 				// m_TexturesData must already contain that key, or the lookup throws.
-				m_Temperature.ReCalculate(m_scene.Construction, m_TexturesData[m_IsotermType]);
-				m_Inaccuracy.ReCalculate(m_scene.Construction, m_TexturesData[m_IsotermType]);
+				m_Temperature.ReCalculate(m_scene.Construction, m_TexturesData[m_IsotermColors]);
+				m_Inaccuracy.ReCalculate(m_scene.Construction, m_TexturesData[m_IsotermColors]);
 				ResumeChanged(true);
 			}
 			catch (Exception ex) { throw new BaseEcxeption(ex); }
@@ -907,7 +907,7 @@ namespace Temper.Controller
 				toReturn.m_SceneTemperatureType = m_SceneTemperatureType;
 				toReturn.m_SelectedPolygonIndex = m_SelectedPolygonIndex;
 				toReturn.m_LastClickCoordinate = m_LastClickCoordinate;
-				toReturn.m_IsotermType = m_IsotermType;
+				toReturn.m_IsotermColors = m_IsotermColors;
 				toReturn.m_WireType = m_WireType;
 				toReturn.m_SceneDrawType = m_SceneDrawType;
 				toReturn.m_ShowLegenda = m_ShowLegenda;
@@ -935,7 +935,7 @@ namespace Temper.Controller
 					ret.m_Rotate.IsEqual(m_Rotate) &&
 					ret.m_RotateMatrix == m_RotateMatrix &&
 					ret.m_CameraPosition.IsEqual(m_CameraPosition) &&
-					ret.m_IsotermType == m_IsotermType &&
+					ret.m_IsotermColors == m_IsotermColors &&
 					ret.m_WireType == m_WireType &&
 					ret.m_SelectedPolygonIndex == m_SelectedPolygonIndex &&
 					(ret.m_LastClickCoordinate == null ? m_LastClickCoordinate == null : ret.m_LastClickCoordinate.IsEqual(m_LastClickCoordinate)) &&
@@ -958,17 +958,17 @@ namespace Temper.Controller
 			{
 				// Only a zoom change needs scaled data rebuilt; the previous view is disposed
 				// here, so callers must not use it afterwards.
-				Boolean recalcScalescale = false;
+				Boolean recalcScale = false;
 				if (lastView != null)
 				{
 					if (lastView.ZoomIndex != this.ZoomIndex)
 					{
-						recalcScalescale = true;
+						recalcScale = true;
 					}
 					((IDisposable)lastView).Dispose();
 
 				}
-				OnChanged(recalcScalescale);
+				OnChanged(recalcScale);
 			}
 			catch (Exception ex) { throw new BaseEcxeption(ex); }
 		}
