@@ -534,7 +534,7 @@ namespace Temper.View
                                            "; y:" + FormatFloat(m_scene.View.LastClickCoordinate.Y * smallWidth, 6) +
                                            "; z:" + FormatFloat(m_scene.Construction.FullArray.Array[33] - m_scene.View.LastClickCoordinate.Z * smallWidth, 6) +
                                            "  nu:" + nodeInd.ToString();
-                        m_scene.Construction.FullArray.Array[19] = (float)nodeInd;
+                        m_scene.Construction.FullArray.Array[19] = nodeInd;
                         m_scene.Construction.FullArray.Array[22] = m_scene.View.LastClickCoordinate.X;
                         m_scene.Construction.FullArray.Array[23] = m_scene.View.LastClickCoordinate.Y;
                         m_scene.Construction.FullArray.Array[24] = m_scene.View.LastClickCoordinate.Z;
@@ -678,8 +678,8 @@ namespace Temper.View
             {
                 m_cbShowLegenda.Checked = m_scene.View.ShowLegenda;
                 m_tsZoom.SelectedIndex = m_scene.View.ZoomIndex;
-                tbWAlpha.Value = (int)m_scene.View.WireColor.A;
-                tbWWidth.Value = (int)m_scene.View.WireWidth;
+                tbWAlpha.Value = m_scene.View.WireColor.A;
+                tbWWidth.Value = m_scene.View.WireWidth;
                 m_cbSoftIsoterm.Checked = (m_scene.View.SceneTemperatureType == SceneView.eSceneTemperatureType.TemperatureIsoterm);
                 // Throws KeyNotFoundException if there is no radio button whose Tag equals the
                 // enum name.
