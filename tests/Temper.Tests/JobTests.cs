@@ -13,7 +13,7 @@ using Xunit;
 namespace Temper.Tests
 {
     /// <summary>
-    /// One test a job (shared/JOBS.md), through the running main form.
+    /// One test a job, through the running main form.
     /// </summary>
     public class JobTests
     {
@@ -24,7 +24,7 @@ namespace Temper.Tests
         static string F2(float v) { return string.Format("{0:#,0.00}", v); }
 
         [Fact]
-        public void J1_StartWithOpenShowsTheModel()
+        public void StartWithOpenShowsTheModel()
         {
             Assert.Equal("start", P.StartFileName);
             Assert.Equal("Temper 3D 14.07 - start", P.StartTitle);
@@ -42,7 +42,7 @@ namespace Temper.Tests
         }
 
         [Fact]
-        public void J1_StartUnderADecimalPointCultureWarnsAndEnds()
+        public void StartUnderADecimalPointCultureWarnsAndEnds()
         {
             var start = new ProcessStartInfo("mono", "\"" + System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Temper.exe") + "\"") { UseShellExecute = false, RedirectStandardError = true };
             start.EnvironmentVariables["LANG"] = "en_US.UTF-8";
@@ -65,7 +65,7 @@ namespace Temper.Tests
         }
 
         [Fact]
-        public void J2_OpenVersion5WithTemperatures()
+        public void OpenVersion5WithTemperatures()
         {
             P.Open(ModelFiles.Plate("v5"));
             Assert.Equal("Temper 3D 14.07 - v5", P.Ui(() => P.Form.Text));
@@ -75,7 +75,7 @@ namespace Temper.Tests
         }
 
         [Fact]
-        public void J2_OpenVersion4()
+        public void OpenVersion4()
         {
             P.Open(ModelFiles.Plate("v4", version: 4));
             Assert.Equal("v4", P.Scene.Construction.FileName);
@@ -84,7 +84,7 @@ namespace Temper.Tests
         }
 
         [Fact]
-        public void J2_OpenWithMnmTakesRoAndRange()
+        public void OpenWithMnmTakesRoAndRange()
         {
             P.Open(ModelFiles.Plate("mnm", mnm: "      1 0.25000E+02  0.90000E+02  Ro=0.12345D+01  "));
             Assert.Equal(1.2345f, P.Scene.Construction.Ro.Value, 4);
@@ -94,7 +94,7 @@ namespace Temper.Tests
         }
 
         [Fact]
-        public void J2_BadFileKeepsTheModelAndLogsTheError()
+        public void BadFileKeepsTheModelAndLogsTheError()
         {
             P.Open(ModelFiles.Plate("good"));
             string bad = System.IO.Path.Combine(ModelFiles.Folder, "bad.xyz");
@@ -108,7 +108,7 @@ namespace Temper.Tests
         }
 
         [Fact]
-        public void J2_DropOnTheViewOpens()
+        public void DropOnTheViewOpens()
         {
             string path = ModelFiles.Plate("dropped");
             P.Ui(() =>
@@ -120,7 +120,7 @@ namespace Temper.Tests
         }
 
         [Fact]
-        public void J3_TheViewDrawsTheModel()
+        public void TheViewDrawsTheModel()
         {
             P.Open(ModelFiles.Plate("seen"));
             P.Ui(() => P.Get<RadioButton>("rbWNone").Checked = true);
@@ -136,7 +136,7 @@ namespace Temper.Tests
         }
 
         [Fact]
-        public void J4_ZoomButtonsListAndWheel()
+        public void ZoomButtonsListAndWheel()
         {
             P.Open(ModelFiles.Plate("zoom"));
             P.Ui(() => P.Get<ToolStripComboBox>("tsZoom").SelectedIndex = 5);
@@ -161,7 +161,7 @@ namespace Temper.Tests
         [InlineData(Keys.S, Keys.D)]
         [InlineData(Keys.Z, Keys.C)]
         [InlineData(Keys.NumPad8, Keys.NumPad2)]
-        public void J5_RotateKeysTurnBackAndReset(Keys turn, Keys back)
+        public void RotateKeysTurnBackAndReset(Keys turn, Keys back)
         {
             P.Open(ModelFiles.Plate("rotate"));
             Assert.True(IsIdentity(View.RotateMatrix));
@@ -188,7 +188,7 @@ namespace Temper.Tests
         }
 
         [Fact]
-        public void J5_RightDragTurns()
+        public void RightDragTurns()
         {
             P.Open(ModelFiles.Plate("drag"));
             Drag(MouseButtons.Right, 20);
@@ -196,7 +196,7 @@ namespace Temper.Tests
         }
 
         [Fact]
-        public void J6_MiddleDragPans()
+        public void MiddleDragPans()
         {
             P.Open(ModelFiles.Plate("pan"));
             Drag(MouseButtons.Middle, 10);
@@ -205,7 +205,7 @@ namespace Temper.Tests
         }
 
         [Fact]
-        public void J7_PickShowsTheTemperatureAndSpaceMovesToTheNearestCorner()
+        public void PickShowsTheTemperatureAndSpaceMovesToTheNearestCorner()
         {
             P.Open(ModelFiles.Plate("pick"));
             Point c = P.Center;
@@ -225,7 +225,7 @@ namespace Temper.Tests
         }
 
         [Fact]
-        public void J8_ShiftMeasuresTheDistance()
+        public void ShiftMeasuresTheDistance()
         {
             P.Open(ModelFiles.Plate("measure"));
             Point c = P.Center;
@@ -240,7 +240,7 @@ namespace Temper.Tests
         }
 
         [Fact]
-        public void J9_ModeListHoldsTheModelsModesAndSwitches()
+        public void ModeListHoldsTheModelsModesAndSwitches()
         {
             P.Open(ModelFiles.Plate("modes"));
             var mode = P.Get<ToolStripComboBox>("tsMode");
@@ -252,7 +252,7 @@ namespace Temper.Tests
         }
 
         [Fact]
-        public void J10_to_J13_ColoursIsothermsLegendAndWireReachTheView()
+        public void ColoursIsothermsLegendAndWireReachTheView()
         {
             P.Open(ModelFiles.Plate("looks"));
             P.Ui(() => P.Get<RadioButton>("rbGrey").Checked = true);
@@ -288,7 +288,7 @@ namespace Temper.Tests
         }
 
         [Fact]
-        public void J14_FirstColourControlsRunTheCommand()
+        public void FirstColourControlsRunTheCommand()
         {
             P.Open(ModelFiles.Plate("first"));
             var checkers = (System.Collections.Generic.SortedList<string, ICommandChecker>)Field(Field(P.Form, "m_visualItemsManager"), "m_MonitoringStatusListIndex");
@@ -304,7 +304,7 @@ namespace Temper.Tests
         }
 
         [Fact]
-        public void J16_CloseClearsTheModel()
+        public void CloseClearsTheModel()
         {
             P.Open(ModelFiles.Plate("closed"));
             P.Ui(() => P.Get<ToolStripMenuItem>("tsmiFileClose").PerformClick());
@@ -316,7 +316,7 @@ namespace Temper.Tests
         }
 
         [Fact]
-        public void J17_UndoRedoFollowTheHistory()
+        public void UndoRedoFollowTheHistory()
         {
             P.Open(ModelFiles.Plate("history"));
             P.Ui(() => P.Get<ToolStripButton>("tsZoomIn").PerformClick());
@@ -335,7 +335,7 @@ namespace Temper.Tests
         }
 
         [Fact]
-        public void J20_UnexpectedErrorIsLoggedWithItsChain()
+        public void UnexpectedErrorIsLoggedWithItsChain()
         {
             int logged = ProgramFixture.Log.Length;
             P.Ui(() =>
@@ -357,7 +357,7 @@ namespace Temper.Tests
     public class QuitTests
     {
         [Fact]
-        public void J18_QuitClosesTheMainForm()
+        public void QuitClosesTheMainForm()
         {
             ProgramFixture p = ProgramFixture.Shared;
             p.Ui(() => p.Get<ToolStripMenuItem>("tsmiFileQuit").PerformClick());
