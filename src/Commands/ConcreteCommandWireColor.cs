@@ -730,7 +730,7 @@ namespace Temper.Commands
         /// </summary>
         public enum eAnswerMode { SilentAlways, MessageAlways, SilentIfNoUpdates }
 
-        eAnswerMode m_silent;
+        eAnswerMode m_answerMode;
 
         #region implementations
 
@@ -802,7 +802,7 @@ namespace Temper.Commands
                 {
                     if (needUpdate)
                     {
-                        if (m_silent == eAnswerMode.MessageAlways || m_silent == eAnswerMode.SilentIfNoUpdates)
+                        if (m_answerMode == eAnswerMode.MessageAlways || m_answerMode == eAnswerMode.SilentIfNoUpdates)
                         {
                             if (System.Windows.Forms.MessageBox.Show("Доступна новая версия программы. Перейти на сайт для загрузки?"
                                 , "Обновление Temper-3D", System.Windows.Forms.MessageBoxButtons.YesNoCancel)
@@ -815,7 +815,7 @@ namespace Temper.Commands
                     }
                     else
                     {
-                        if (m_silent == eAnswerMode.MessageAlways)
+                        if (m_answerMode == eAnswerMode.MessageAlways)
                         {
                             System.Windows.Forms.MessageBox.Show("У вас самая новая версия программы. (" + System.Windows.Forms.Application.ProductVersion + ")");
                         }
@@ -823,7 +823,7 @@ namespace Temper.Commands
                 }
                 else
                 {
-                    if (m_silent == eAnswerMode.MessageAlways)
+                    if (m_answerMode == eAnswerMode.MessageAlways)
                     {
                         System.Windows.Forms.MessageBox.Show("Сервер проверки обновлений недоступен.");
                     }
@@ -841,14 +841,14 @@ namespace Temper.Commands
         /// <summary>
         /// Takes the stack directly, because this command does not use a Scene.
         /// </summary>
-        public void BindParams(CommandsStack receiver, eAnswerMode silentmode)
+        public void BindParams(CommandsStack receiver, eAnswerMode answerMode)
         {
             if (receiver == null)
             {
                 throw new ArgumentNullException("receiver");
             }
             Stack = receiver;
-            m_silent = silentmode;
+            m_answerMode = answerMode;
         }
         #endregion
     }
