@@ -63,21 +63,21 @@ namespace Temper.ValneTix
         /// <returns>Full messsage</returns>
         static public string GenerateFullMessage(Exception e)
         {
-            string string_result = "";
+            string result = "";
             try
             {
                 // Walks the InnerException chain from the top exception down, adding one block of
                 // type, message and target site per level.
                 while (e != null)
                 {
-                    string_result += Environment.NewLine;
-                    string_result += "Exception Type = '" + e.GetType().ToString() + "'" + Environment.NewLine;
-                    string_result += "Message = '";
+                    result += Environment.NewLine;
+                    result += "Exception Type = '" + e.GetType().ToString() + "'" + Environment.NewLine;
+                    result += "Message = '";
                     // BaseMessage is used for this type so the stored text is shown as given, null
                     // included.
-                    if (e is BaseEcxeption) string_result += ((BaseEcxeption)e).BaseMessage;
-                    else string_result += e.Message;
-                    string_result += "'" + Environment.NewLine;
+                    if (e is BaseEcxeption) result += ((BaseEcxeption)e).BaseMessage;
+                    else result += e.Message;
+                    result += "'" + Environment.NewLine;
 
                     string classname = null;
                     if (e.TargetSite != null)
@@ -91,14 +91,13 @@ namespace Temper.ValneTix
                     else
                         classname = "Unknown";
 
-                    string_result += "TargetSite = '" + classname + "'" + Environment.NewLine;
+                    result += "TargetSite = '" + classname + "'" + Environment.NewLine;
                     e = e.InnerException;
                 }
             }
             catch { }
-            if (string_result == null) string_result = "";
             // Trim drops the leading newline added before the first block.
-            return string_result.Trim();
+            return result.Trim();
         }
     }
 }
