@@ -162,7 +162,7 @@ namespace Temper.Commands
                             construct.MinZ = aZArray.Min;
                             construct.CenterZ = construct.MinZ + (construct.MaxZ - construct.MinZ) / 2;
 
-                            var boxesTEmp = accessor.ReadInt32(construct.BoxCount * 8, br).Array;
+                            accessor.ReadInt32(construct.BoxCount * 8, br);
                             construct.Connection = accessor.ReadInt32(f * 4, br).Array;
                             construct.XYZ = new float[p * 3];
                             for (var i = 0; i < p; i++)
