@@ -198,46 +198,46 @@ namespace Temper.Commands
                     {
                         mnmState = 1;
                         string text = File.ReadAllText(meanDatafile);
-                        var text1 = text.Substring(1, 6);
-                        snapshotCount = Convert.ToInt32(text1);
+                        var field = text.Substring(1, 6);
+                        snapshotCount = Convert.ToInt32(field);
                         if (snapshotCount > 1)
                         {
                             MessageBox.Show(@"Оттрыт файл с нестационарным температурным полем. Для просмотра используйте NumericUpDoun на панели. Сейчас открыт слепок №=0 (всего " + snapshotCount + @" слепков).");
                         }
 
                         var roPos = text.IndexOf("Ro=");
-                        text1 = text.Substring(7, 1);
-                        if (text1 == " ")
-                            text1 = text.Substring(8, 1);
+                        field = text.Substring(7, 1);
+                        if (field == " ")
+                            field = text.Substring(8, 1);
                         var value = -1f;
-                        if (text1 == "-")
+                        if (field == "-")
                         {
-                            text1 = "-0," + text.Substring(10, 10).Trim();
-                            if (float.TryParse(text1, out value))
+                            field = "-0," + text.Substring(10, 10).Trim();
+                            if (float.TryParse(field, out value))
                                 readRo = value;
                         }
                         else
                         {
-                            text1 = "0," + text.Substring(10, 10).Trim();
+                            field = "0," + text.Substring(10, 10).Trim();
                             value = -1f;
-                            if (float.TryParse(text1, out value))
+                            if (float.TryParse(field, out value))
                                 readRo = value;
                         }
 
-                        text1 = text.Substring(21, 1);
+                        field = text.Substring(21, 1);
 
-                        if (text1 == "-")
+                        if (field == "-")
                         {
-                            text1 = "-0," + text.Substring(23, 10).Trim();
+                            field = "-0," + text.Substring(23, 10).Trim();
                             value = -1f;
-                            if (float.TryParse(text1, out value))
+                            if (float.TryParse(field, out value))
                                 readRs = value;
                         }
                         else
                         {
-                            text1 = "0," + text.Substring(23, 10).Trim();
+                            field = "0," + text.Substring(23, 10).Trim();
                             value = -1f;
-                            if (float.TryParse(text1, out value))
+                            if (float.TryParse(field, out value))
                                 readRs = value;
                         }
 
