@@ -472,7 +472,7 @@ namespace Temper.View
                 // node.
                 if (m_scene.View.LastClickCoordinate != null)
                 {
-                    float smallWidth = m_scene.Construction.FullArray.Array[6];
+                    float scale = m_scene.Construction.FullArray.Array[6];
 
                     int conInd1 = m_scene.Construction.Connection[m_scene.View.SelectedPolygonIndex.Value * 4 + 0];
                     int conInd2 = m_scene.Construction.Connection[m_scene.View.SelectedPolygonIndex.Value * 4 + 1];
@@ -526,13 +526,13 @@ namespace Temper.View
                     // the temperature readout.
                     if (dist == 0)
                     {
-                        float typeAlg = m_scene.Construction.FullArray.Array[34];
-                        if (typeAlg == 2) { tsDistance.Text = "d:" + string.Format("{0:#,0.00}", m_scene.Construction.FullArray.Array[38] * smallWidth); }
+                        float shiftState = m_scene.Construction.FullArray.Array[34];
+                        if (shiftState == 2) { tsDistance.Text = "d:" + string.Format("{0:#,0.00}", m_scene.Construction.FullArray.Array[38] * scale); }
                         // Coordinates are scaled by slot 6. The z value is shown as slot 33 minus
                         // the scaled z, so z is measured downward from that reference.
-                        tsCoord.Text = " x:" + FormatFloat(m_scene.View.LastClickCoordinate.X * smallWidth, 6) +
-                                           "; y:" + FormatFloat(m_scene.View.LastClickCoordinate.Y * smallWidth, 6) +
-                                           "; z:" + FormatFloat(m_scene.Construction.FullArray.Array[33] - m_scene.View.LastClickCoordinate.Z * smallWidth, 6) +
+                        tsCoord.Text = " x:" + FormatFloat(m_scene.View.LastClickCoordinate.X * scale, 6) +
+                                           "; y:" + FormatFloat(m_scene.View.LastClickCoordinate.Y * scale, 6) +
+                                           "; z:" + FormatFloat(m_scene.Construction.FullArray.Array[33] - m_scene.View.LastClickCoordinate.Z * scale, 6) +
                                            "  nu:" + nodeInd.ToString();
                         m_scene.Construction.FullArray.Array[19] = nodeInd;
                         m_scene.Construction.FullArray.Array[22] = m_scene.View.LastClickCoordinate.X;
@@ -557,11 +557,11 @@ namespace Temper.View
                             {
                                 t = (temp - temp2) / gra;
                             }
-                            float typeAlg = m_scene.Construction.FullArray.Array[34];
-                            if (typeAlg == 2) { tsDistance.Text = "d:" + string.Format("{0:#,0.00}", m_scene.Construction.FullArray.Array[38] * smallWidth); }
-                            tsCoord.Text = " x:" + string.Format("{0:#,0.00}", m_scene.View.LastClickCoordinate.X * smallWidth) +
-                                          "  y:" + string.Format("{0:#,0.00}", m_scene.View.LastClickCoordinate.Y * smallWidth) +
-                                          "  z:" + string.Format("{0:#,0.00}", m_scene.Construction.FullArray.Array[33] - m_scene.View.LastClickCoordinate.Z * smallWidth) +
+                            float shiftState = m_scene.Construction.FullArray.Array[34];
+                            if (shiftState == 2) { tsDistance.Text = "d:" + string.Format("{0:#,0.00}", m_scene.Construction.FullArray.Array[38] * scale); }
+                            tsCoord.Text = " x:" + string.Format("{0:#,0.00}", m_scene.View.LastClickCoordinate.X * scale) +
+                                          "  y:" + string.Format("{0:#,0.00}", m_scene.View.LastClickCoordinate.Y * scale) +
+                                          "  z:" + string.Format("{0:#,0.00}", m_scene.Construction.FullArray.Array[33] - m_scene.View.LastClickCoordinate.Z * scale) +
                                           "  p:" + si.ToString() +
                                           " lam:" + string.Format("{0:#,0.000}", m_scene.Construction.alam.Array[si]) +
                                           " " + string.Format("{0:#,0.00}", t);
@@ -574,9 +574,9 @@ namespace Temper.View
                         }
                         else
                         {
-                            tsCoord.Text = "  x:" + string.Format("{0:#,0.00}", m_scene.View.LastClickCoordinate.X * smallWidth) +
-                                          "  y:" + string.Format("{0:#,0.00}", m_scene.View.LastClickCoordinate.Y * smallWidth) +
-                                          "  z:" + string.Format("{0:#,0.00}", m_scene.Construction.FullArray.Array[33] - m_scene.View.LastClickCoordinate.Z * smallWidth) +
+                            tsCoord.Text = "  x:" + string.Format("{0:#,0.00}", m_scene.View.LastClickCoordinate.X * scale) +
+                                          "  y:" + string.Format("{0:#,0.00}", m_scene.View.LastClickCoordinate.Y * scale) +
+                                          "  z:" + string.Format("{0:#,0.00}", m_scene.Construction.FullArray.Array[33] - m_scene.View.LastClickCoordinate.Z * scale) +
                                           "  p:" + si.ToString();
                             m_scene.Construction.FullArray.Array[19] = -1;
                         }
